@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// This component holds no behaviour of its own.
+/// </summary>
+public class Alchemist : MonoBehaviour {
+
+	public Alchemist ()
+	{
+	}
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

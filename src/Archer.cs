@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// This component holds no behaviour of its own.
+/// </summary>
+public class Archer : MonoBehaviour {
+
+	public Archer ()
+	{
+	}
+}

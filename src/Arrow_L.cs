@@ -1,0 +1,44 @@
+using UnityEngine;
+
+public class Arrow_L : MonoBehaviour {
+
+    private GameObject mainScrollView;
+    public AudioClip click;
+    void Start()
+    {
+        mainScrollView = GameObject.Find("Main Scroll View");
+    }
+    /// <summary>
+    /// At the right limit, x 900, the arrow stops pulsing and is drawn black to show it cannot move
+    /// further.
+    /// </summary>
+    public void Update()
+    {
+        if (mainScrollView.transform.localPosition.x >= 900)
+        {
+            gameObject.GetComponent<TweenColor>().enabled = false;
+            this.gameObject.GetComponent<UISprite>().color = Color.black;
+        }
+        else
+        {
+            gameObject.GetComponent<TweenColor>().enabled = true;
+        }
+    }
+    /// <summary>
+    /// Each press shifts the view one room of 450 and moves clipOffset the opposite way so the
+    /// visible area follows.
+    /// </summary>
+    public void Arrow_l()
+    {
+        if (mainScrollView.transform.localPosition.x >= 900)
+        {
+            return;
+        }
+        mainScrollView.transform.localPosition += new Vector3(450, 0, 0);
+        mainScrollView.GetComponent<UIPanel>().clipOffset += new Vector2(-450, 0);
+        if (PlayerPrefs.GetInt("SE") == 1)
+        {
+            AudioSource.PlayClipAtPoint(click, Vector3.zero);
+        }
+    }
+}

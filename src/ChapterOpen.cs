@@ -1,0 +1,8 @@
+using UnityEngine;
+using Soomla.Store;
+
+/// <summary>
+/// Empty component with no members.
+/// </summary>
+public class ChapterOpen : MonoBehaviour {
+}

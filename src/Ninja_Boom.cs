@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// The bomb lives for 1 second, then removes itself.
+/// </summary>
+public class Ninja_Boom : MonoBehaviour {
+
+	private float _stayTime;
+
+	public GameObject[] enemy;
+	public int enemyCount = -1;
+	
+	// Update is called once per frame
+	void Update () {
+		_stayTime+=Time.deltaTime;
+         if(_stayTime>=1f){
+         Destroy(gameObject);}
+	}
+}

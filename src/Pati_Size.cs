@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// No members, so attaching it adds no behaviour.
+/// </summary>
+public class Pati_Size : MonoBehaviour {
+}

@@ -1,0 +1,72 @@
+using UnityEngine;
+
+/// <summary>
+/// Spawns up to _maxCount enemies at y 5 within this object's BoxCollider2D width, one per
+/// _SpawnTime after StartDeilay.
+/// </summary>
+public class RandomEnemy_ZIG : MonoBehaviour {
+
+	public GameObject normalEnemy;
+	public int _maxCount = 0;
+	public float _SpawnTime = 0;
+	public float StartDeilay = 0;
+
+	private float _Time = 0;
+	private int _normalCount = 0;
+	private float _randomTemp = 0;
+
+	private float _boxX = 0;
+
+	private float _sizeX = 0;
+	private int _randomBoxNum = 0;
+
+	private float _normalY = 5;
+	
+	// Use this for initialization
+	void Start () {
+
+		_sizeX = gameObject.GetComponent<BoxCollider2D>().size.x;
+		_boxX = gameObject.transform.position.x;
+
+	}
+	
+	// Update is called once per frame
+	
+	void Update () {
+		// With a strict < 0, a delay of exactly 0 still waits one frame.
+		if (StartDeilay < 0) {
+			_Time += 1 * Time.deltaTime;
+			if (_Time >= _SpawnTime && _normalCount < _maxCount) {
+				// Counted before the spacing check, so a roll that spawns nothing still uses a
+				// slot.
+				_normalCount++;
+
+				float randomValue = Random.Range(_boxX - (_sizeX/2), _boxX + (_sizeX/2));
+				
+				if(_randomTemp != randomValue){
+
+					// 충분히 가깝지 않으면
+					if(randomValue > _randomTemp + 0.3 || randomValue < _randomTemp - 0.3){
+						
+						GameObject GH_MONSTER_DISTANCE = (GameObject)Instantiate (normalEnemy, new Vector3 (randomValue, _normalY, 0), Quaternion.identity);
+						
+						_Time = 0;
+						_randomTemp = randomValue;
+						
+					} else if(randomValue < 0){
+						GameObject GH_MONSTER_DISTANCE = (GameObject)Instantiate (normalEnemy, new Vector3 (randomValue + 0.3f, _normalY, 0), Quaternion.identity);
+						_Time = 0;
+						_randomTemp = randomValue;
+					} else if(randomValue > 0){
+						GameObject GH_MONSTER_DISTANCE = (GameObject)Instantiate (normalEnemy, new Vector3 (randomValue - 0.3f, _normalY, 0), Quaternion.identity);
+						_Time = 0;
+						// The unshifted roll is stored for the next spacing check.
+						_randomTemp = randomValue;
+					}
+				}
+			}
+		} else {
+			StartDeilay -= 1 * Time.deltaTime;
+		}
+	}
+}
