@@ -9,6 +9,7 @@ public class Intro : MonoBehaviour {
 	public GameObject rootCamera;
 
 	void Awake() {
+		Soomla.Store.SoomlaStore.Initialize(new GameStoreAssets());
 		// PlayerPrefs.GetInt returns 0 for a missing key, so the first launch turns both sounds
 		// on. A stored 0 for either one also switches both back on here.
 		if(PlayerPrefs.GetInt("BGM") < 1 || PlayerPrefs.GetInt("SE") < 1)
