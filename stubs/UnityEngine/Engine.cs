@@ -36,6 +36,8 @@ namespace UnityEngine
         public static readonly List<Exception> Errors = new List<Exception>();
         public static readonly List<string> Log = new List<string>();
         public static Vector3 PointerPosition;
+        /// <summary>Every live object, active or not.</summary>
+        public static IReadOnlyList<GameObject> Objects { get { return objects; } }
         public static List<Touch> Touches = new List<Touch>();
 
         static List<string> ReadLevels()
