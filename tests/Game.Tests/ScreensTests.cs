@@ -68,6 +68,7 @@ public class ScreensTests : Scene
         Engine.Step();
         Assert.Equal(4, data.Card.Count);
 
+        errorsExpected = true;
         data.jsonData.text = data.jsonData.text.Replace("\"Shot\": 1", "\"Shot\": \"one\"");
         Engine.ClickGUI("Load");
         Engine.Step();
@@ -96,7 +97,9 @@ public class ScreensTests : Scene
         File.WriteAllText(file, "not xml");
         Make("Rank3", null, typeof(rankXml));
         Engine.Step();
+        errorsExpected = true; // xmlLoad, after rankAdd has logged, meets the same bad file
         Assert.Equal("not xml", File.ReadAllText(file));
+        Assert.Contains("Data at the root level is invalid. Line 1, position 1.", Engine.Log);
         File.Delete(file);
     }
 
