@@ -1221,7 +1221,6 @@ public class MainUIButton : MonoBehaviour
             popUp.SetActive(false);
             foreach (Collider2D gridEnable in gridButton)
                 gridEnable.enabled = true;
-            PlayerPrefs.SetInt("ExpandBag", 5);
         }
 
         #endregion

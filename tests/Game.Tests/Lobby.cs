@@ -48,7 +48,9 @@ public abstract class Lobby : Scene
         Wire(Make("InfoPanel").AddComponent<InfoPanel>(), 3);
         Wire(Widget("ShopBox").AddComponent<Shop_Box>()).springPanel = main.springPanel;
         Make("Dite", Make("DiteHead", null, typeof(TweenRotation)), typeof(UILabel), typeof(DiteSay));
-        Wire(Make("Cash").AddComponent<CashButton>());
+        var cash = Make("Cash").AddComponent<CashButton>();
+        cash.cashText = main.goldPopText;
+        Wire(cash);
         Wire(Make("EventCord").AddComponent<EventCord>());
     }
 
