@@ -136,7 +136,10 @@ namespace UnityEngine
             objects.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); overlaps.Clear();
             Application.loadedLevelName = level;
             Application.loadedLevel = Levels.IndexOf(level);
+            bool frame = inFrame;
+            inFrame = false;
             BuildLevel?.Invoke(level);
+            inFrame = frame;
             foreach (var op in loads.Where(o => o.level == level).ToList()) { op.progress = 1; op.isDone = true; loads.Remove(op); }
         }
 
