@@ -13,7 +13,7 @@ public abstract class Battle : Scene
     protected RandomEnemy_nomal spawner;
     /// <summary>What the stage's spawner is set to, before the level loads.</summary>
     protected int maxCount = 3;
-    protected float spawnTime = 1;
+    protected float spawnTime = 1, spawnWidth = 6;
 
     protected Battle()
     {
@@ -84,7 +84,7 @@ public abstract class Battle : Scene
         end.destroyPosition = -5;
 
         spawner = Make("Monster_normal", null, typeof(RandomEnemy_nomal)).GetComponent<RandomEnemy_nomal>();
-        spawner.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(6, 1);
+        spawner.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(spawnWidth, 1);
         spawner.transform.position = new Vector3(0, 8, 0);
         spawner.normalEnemy = enemy;
         spawner.EnemyEnd = enemyEnd;

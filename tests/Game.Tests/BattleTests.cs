@@ -42,6 +42,7 @@ public class BattleTests : Battle
     public void J14_HeroFollowsPointer_BouncesEnemy_ComboScore_KillDropsGold()
     {
         maxCount = 1;
+        spawnWidth = 2;
         PlayerPrefs.SetInt("CurrentGold", 100);
         Open("Stage1_3");
         spawner.CheckEnd = false;
@@ -59,7 +60,12 @@ public class BattleTests : Battle
         Assert.Equal("20", hero.scoreText.text);
         Assert.Equal(2, PlayerPrefs.GetInt("Score"));
         Assert.Equal(5, zone.cur_defencePoint);
-        Engine.Run(1.5f);
+        var coin = GameObject.Find("Gold(Clone)");
+        for (int i = 0; i < 100 && coin; i++)
+        {
+            Engine.PointerPosition = Screen(coin.transform.position);
+            Engine.Step();
+        }
         Assert.Equal(3, hero.goldCount);
         Assert.Equal(103, PlayerPrefs.GetInt("CurrentGold"));
         Assert.Equal(3, PlayerPrefs.GetInt("TotalGold"));
