@@ -180,10 +180,10 @@ namespace UnityEngine
                 if (b.started && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) Call(b, message, null);
         }
 
-        static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> methods = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
+        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static MethodInfo FindMethod(Type type, string name)
         {
-            var key = new KeyValuePair<Type, string>(type, name);
+            var key = (type, name);
             MethodInfo m;
             if (methods.TryGetValue(key, out m)) return m;
             for (Type t = type; m == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)

@@ -141,6 +141,7 @@ public class BossTests : Battle
     [Fact]
     public void J17_Chapter2_PatternsFireShots_DeathThenWinSavesProgress()
     {
+        PlayerPrefs.SetInt("Level", 50); // defence 10: red shots reach the wall while it runs
         Appear("Stage2_5", 5);
         var b = boss.GetComponent<Chapter2_Boss>();
         Send("IdleCount");
@@ -154,7 +155,8 @@ public class BossTests : Battle
         Assert.Equal(5, b.bossPattern);
         b.bossPattern = 7;
         Send("IdleCount");
-        RunUntil(() => b.bossPattern == 8, 3f);
+        RunUntil(() => b.bossPattern == 8, 5f);
+        Assert.Equal(8, b.bossPattern);
         var row = b.bossShot_Pos.Select(s => s.GetComponent<SpriteRenderer>().color).ToArray();
         Assert.True(row.SequenceEqual(new[] { Color.red, Color.cyan, Color.red, Color.cyan, Color.red })
             || row.SequenceEqual(new[] { Color.cyan, Color.red, Color.cyan, Color.red, Color.cyan }));
