@@ -14,6 +14,7 @@ public abstract class Battle : Scene
     /// <summary>What the stage's spawner is set to, before the level loads.</summary>
     protected int maxCount = 3;
     protected float spawnTime = 1, spawnWidth = 6;
+    protected bool checkEnd = true;
 
     protected Battle()
     {
@@ -90,7 +91,7 @@ public abstract class Battle : Scene
         spawner.EnemyEnd = enemyEnd;
         spawner._maxCount = maxCount;
         spawner._SpawnTime = spawnTime;
-        spawner.CheckEnd = true;
+        spawner.CheckEnd = checkEnd;
     }
 
     protected void Open(string level)

@@ -24,7 +24,7 @@ public class BattleTests : Battle
         Assert.Equal(4, zone.cur_defencePoint);
         Engine.Step();
         Assert.Equal(0.8f, zone.hpBar.fillAmount, 3);
-        Engine.Run(3f);
+        for (int i = 0; i < 600 && zone.cur_defencePoint > 0; i++) Engine.Step();
         Assert.Equal(0, zone.cur_defencePoint);
         Assert.Equal(0, Time.timeScale);
         var popup = GameObject.Find("Continue");
@@ -44,8 +44,8 @@ public class BattleTests : Battle
         maxCount = 1;
         spawnWidth = 2;
         PlayerPrefs.SetInt("CurrentGold", 100);
+        checkEnd = false;
         Open("Stage1_3");
-        spawner.CheckEnd = false;
         Engine.Run(1.1f);
         var slime = Enemies.Single();
         Engine.Press(Screen(player.transform.position));
@@ -132,6 +132,7 @@ public class BattleTests : Battle
     public void EnemyMoveStyles()
     {
         maxCount = 0;
+        checkEnd = false;
         Open("Stage1_1");
         Enemymanager Spawn(MOVESTYLE style, float x)
         {
@@ -234,5 +235,133 @@ public class BattleTests : Battle
         Engine.Run(0.2f);
         Assert.True(buttons.infoPop.activeSelf);
         Assert.Equal("Stage4_9", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void OtherSpawnersDropTheirEnemies()
+    {
+        maxCount = 0;
+        checkEnd = false;
+        Open("Stage1_1");
+        var dash = Make("Dash", null, typeof(BoxCollider2D), typeof(RandomEnemy_Dash)).GetComponent<RandomEnemy_Dash>();
+        var zig = Make("Zig", null, typeof(BoxCollider2D), typeof(RandomEnemy_ZIG)).GetComponent<RandomEnemy_ZIG>();
+        var end = Make("End", null, typeof(BoxCollider2D), typeof(RandomEnemy_EnemyEnd)).GetComponent<RandomEnemy_EnemyEnd>();
+        var factory = Make("Factory").AddComponent<MonsterManager>();
+        (dash.normalEnemy, dash._maxCount, dash._SpawnTime) = (Make("D", prefabs), 2, 0.5f);
+        (zig.normalEnemy, zig._maxCount, zig._SpawnTime) = (Make("Z", prefabs), 2, 0.5f);
+        (end.EnemyEnd, end._SpawnTime) = (Make("E", prefabs), 1);
+        (factory.monster_RH, factory.monster_GH) = (Make("RH", prefabs), Make("GH", prefabs));
+        Engine.Run(1.1f);
+        Func<string, GameObject[]> copies = n => Engine.Objects.Where(o => o.name == n + "(Clone)").ToArray();
+        Assert.InRange(copies("D").Length, 1, 2);
+        Assert.InRange(copies("Z").Length, 1, 2);
+        Assert.All(copies("D").Concat(copies("Z")), o => Assert.Equal(5f, o.transform.position.y));
+        Assert.Equal(new Vector3(0, 7, 0), copies("E").Single().transform.position);
+        var first = copies("RH").Concat(copies("GH")).Single();
+        Assert.Equal(3.5f, first.transform.position.y);
+        Assert.Contains(first.transform.position.x, new[] { -2f, -1f, 0f, 1f, 2f });
+        Engine.Run(5f);
+        Assert.Single(copies("E"));
+        Assert.True(copies("RH").Length + copies("GH").Length >= 2);
+    }
+
+    [Fact]
+    public void EnemyVariantsMoveSplitAndDie()
+    {
+        maxCount = 0;
+        checkEnd = false;
+        Open("Stage1_1");
+        Make("position1").transform.position = new Vector3(-1, 3, 0);
+        Make("position2").transform.position = new Vector3(1, 3, 0);
+        var missile = Make("BlackMissile");
+        GameObject At<T>(float x, float y) where T : Component
+        {
+            var go = Make(typeof(T).Name, null, typeof(Rigidbody2D), typeof(T));
+            go.rigidbody2D.gravityScale = 0;
+            go.transform.position = new Vector3(x, y, 0);
+            return go;
+        }
+        var red = At<Red>(-2, 4);
+        var green = At<Green>(0, 3.02f);
+        green.GetComponent<Green>().green = Make("Sub", prefabs, typeof(Green_Sub));
+        var blue = At<Blue>(1, 2.6f);
+        var black = At<Black>(2, 3.01f);
+        var yellow = At<Yellow>(2.5f, 0);
+        Engine.Run(0.2f);
+        Assert.Equal(4 - 0.05f * 10, red.transform.position.y, 2);
+        Assert.Equal(new[] { -1f, 1f }, Engine.Objects.Where(o => o.name == "Sub(Clone)").Select(o => o.transform.position.x));
+        Assert.True(missile.transform.localPosition.y < -0.5f);
+        Assert.Equal(Vector2.zero, yellow.rigidbody2D.velocity);
+        Engine.Run(0.4f);
+        Assert.Equal(2.5f, blue.transform.position.y, 1);
+        Engine.Run(1.5f);
+        Assert.Equal(new Vector2(-1, -0.5f), yellow.rigidbody2D.velocity);
+        Assert.True(blue == null);
+
+        var hitter = Make("Hit", null, typeof(BoxCollider2D)).GetComponent<Collider2D>();
+        var orange = At<Orange>(0, 0);
+        foreach (var go in new[] { red, green, orange, yellow }) Engine.Send(go, "OnTriggerEnter2D", hitter);
+        Engine.Step();
+        Assert.True(red == null && orange == null && yellow == null);
+        Assert.True(green != null); // below y 3 after splitting, it no longer checks its hp
+    }
+
+    [Fact]
+    public void Enemymanager111ShootsAndSplits()
+    {
+        maxCount = 0;
+        checkEnd = false;
+        Open("Stage1_1");
+        Make("Sub_Position").transform.position = new Vector3(2, 1, 0);
+        var go = Make("E111", null, typeof(iTweenEvent), typeof(Rigidbody2D));
+        go.rigidbody2D.gravityScale = 0;
+        go.transform.position = new Vector3(0, 2.1f, 0);
+        var e = go.AddComponent<Enemymanager_111>();
+        (e.scale, e.moveSpeed, e.stopPosition, e.destroyPosition) = (Vector3.one, 0.01f, 2, -6);
+        (e.acttkStyle, e.missileType, e.specialStyle) = (ACTTKSTYLE.SHOT, MISSLIETYPE.C_TYPE, SPECIALSTYLE.DIVISION);
+        e.missile = new[] { Make("M0", prefabs), Make("M1", prefabs), Make("M2", prefabs) };
+        e.twins = Make("Twin", prefabs);
+        Engine.Run(0.3f);
+        Assert.Single(Engine.Objects, o => o.name == "M2(Clone)");
+        Assert.Equal(new Vector3(2, 1, 0), Engine.Objects.Single(o => o.name == "Twin(Clone)").transform.position);
+        Assert.Equal(2.1f - 0.01f * 15, go.transform.position.y, 3);
+    }
+
+    [Fact]
+    public void GoldDriftsToAbsorber_CoinEffectFollowsHero_WallPinnedWhilePaused_MapSpeedsUp()
+    {
+        maxCount = 0;
+        checkEnd = false;
+        Open("Stage1_1");
+        var coin = (GameObject)UnityEngine.Object.Instantiate(gold, new Vector3(0, 0, 0), Quaternion.identity);
+        coin.rigidbody2D.gravityScale = 0;
+        coin.AddComponent<TweenPosition>().enabled = false;
+        var magnet = Prefab("Magnet", "Absorption", -1);
+        magnet.transform.parent = null;
+        magnet.transform.position = new Vector3(0.5f, 0.5f, 0);
+        Engine.Run(0.5f);
+        Assert.Equal(new Vector3(0.5f, 0.5f, 0), coin.GetComponent<TweenPosition>().to);
+        Engine.Run(0.6f);
+        Assert.Equal(new Vector3(0.5f, 0.5f, 0), coin.transform.position);
+        var keeper = Prefab("Keeper", "Suppoter", -1);
+        keeper.transform.parent = null;
+        keeper.transform.position = new Vector3(0.5f, 0.5f, 0);
+        Engine.Step();
+        Assert.True(coin == null);
+        Assert.Equal(1, hero.goldCount);
+
+        var effect = Make("CoinGet").AddComponent<CoinGetEffect>();
+        Engine.Step();
+        Assert.Equal(player.transform.position, effect.transform.position);
+        Engine.Send(effect.gameObject, "Destory");
+        var map = Make("Map", null, typeof(Animation), typeof(MapScroll));
+        Engine.Run(4.1f);
+        Assert.True(effect == null);
+        Assert.Equal(1.1f, map.GetComponent<Animation>()["Background"].speed, 3);
+
+        GameObject.Find("wall").transform.position = new Vector3(1, 1, 0);
+        Time.timeScale = 0;
+        Engine.Step();
+        Assert.Equal(new Vector3(0, -4.2f, 0), GameObject.Find("wall").transform.position);
     }
 }

@@ -13,8 +13,8 @@ public class BossTests : Battle
     /// warning and a supporter standing in column 1.</summary>
     protected override void Build(string level)
     {
+        checkEnd = false;
         base.Build(level);
-        spawner.CheckEnd = false;
         player.transform.position = new Vector3(20, -3, 0);
         var spawn = Make("BossSpawn").AddComponent<BossSpawn>();
         spawn._SpawnTime = 1;
@@ -135,7 +135,7 @@ public class BossTests : Battle
         Assert.Equal(2, PlayerPrefs.GetInt("Chapter"));
         Assert.Equal(0, PlayerPrefs.GetInt("Stage"));
         Engine.Run(1f);
-        Assert.Empty(Engine.Objects.Where(o => o.name == "Shot(Clone)"));
+        Assert.DoesNotContain(Engine.Objects, o => o.name == "Shot(Clone)");
     }
 
     [Fact]

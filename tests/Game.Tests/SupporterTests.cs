@@ -34,8 +34,8 @@ public class SupporterTests : Battle
     {
         for (int i = 0; i < cards.Length; i++) PlayerPrefs.SetString("Card" + i, cards[i]);
         maxCount = 0;
+        checkEnd = false;
         Open("Stage1_1");
-        spawner.CheckEnd = false;
         player.transform.position = new Vector3(20, -3, 0);
         columns = GameObject.Find("SuppoterPos1").GetComponent<SuppoterDB>();
     }

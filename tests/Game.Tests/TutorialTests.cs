@@ -84,8 +84,8 @@ public class StageTutorialTests : Battle
 
     protected override void Build(string level)
     {
+        checkEnd = false;
         base.Build(level);
-        spawner.CheckEnd = false;
         player.transform.position = new Vector3(20, -3, 0);
         var manager = Make("SuppoterManager").AddComponent<SuppoterManager>();
         manager.SuppoterCards = Enumerable.Range(0, 3).Select(i => Make("Slot" + i, null, typeof(UISprite))).ToArray();
