@@ -235,6 +235,7 @@ public class SupporterTests : Battle
         {
             var target = Drop(i - 4, 2);
             target.GetComponent<Enemymanager>().hp = 5;
+            target.GetComponent<Enemymanager>().destroyPosition = -2; // gone before the wall
             UnityEngine.Object.Instantiate(sniper, new Vector3(i - 4, 0, 0), Quaternion.identity);
             Engine.Run(0.3f);
             if (target == null) killed++;
