@@ -263,4 +263,23 @@ public class BossTests : Battle
         Assert.Equal(20, PlayerPrefs.GetFloat("EXP"));
         Assert.Equal(6, PlayerPrefs.GetInt("Stage"));
     }
+
+    [Fact]
+    public void MissilesFallAtFiveAndEndAtTheWall()
+    {
+        maxCount = 0;
+        Open("Stage1_1");
+        var missiles = new[] { typeof(Missile), typeof(BlackMissile) }.Select(t =>
+        {
+            var m = Make(t.Name, null, typeof(Rigidbody2D), typeof(BoxCollider2D), t);
+            m.rigidbody2D.gravityScale = 0;
+            m.layer = Layer("Missile");
+            return m;
+        }).ToArray();
+        Engine.Run(0.2f);
+        Assert.All(missiles, m => Assert.Equal(new Vector2(0, -5), m.rigidbody2D.velocity));
+        Engine.Run(1f);
+        Assert.All(missiles, m => Assert.True(m == null));
+        Assert.Equal(5, zone.cur_defencePoint);
+    }
 }

@@ -158,4 +158,28 @@ public class EndlessTests : Scene
         Engine.Step();
         Assert.True(zone.lose.activeSelf && zone.isLose);
     }
+
+    [Theory]
+    [InlineData(0)]
+    [InlineData(1)]
+    [InlineData(2)]
+    [InlineData(3)]
+    public void EachEndlessBossCountsItsClearWhenItDies(int wave)
+    {
+        Engine.Load("Stage1_Endless");
+        Engine.Step();
+        var boss = (GameObject)UnityEngine.Object.Instantiate(waves.BossObject[wave], new Vector3(0, 3, 0), Quaternion.identity);
+        boss.SetActive(true);
+        Engine.Run(0.5f);
+        var type = new[] { typeof(Chapter1_Boss_Endless), typeof(Chapter2_Boss_Endless), typeof(Chapter3_Boss_Endless), typeof(Chapter4_Boss_Endless) }[wave];
+        var script = boss.GetComponent(type);
+        if (wave == 0) type.GetField("bossPattern").SetValue(script, 3);
+        if (wave == 1 || wave == 3) type.GetField("bossHP").SetValue(script, 0);
+        if (wave == 2) type.GetField("bossArm").SetValue(script, new GameObject[6]);
+        Engine.Run(0.5f);
+        if (wave == 1) Engine.Send(boss, "Win");
+        Engine.Run(5f);
+        Assert.Equal(0, waves.BossClear);
+        Assert.True(boss == null);
+    }
 }

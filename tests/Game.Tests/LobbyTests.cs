@@ -78,12 +78,22 @@ public class LobbyTests : Lobby
         Assert.Equal(900f, panel.localPosition.x);
         Assert.Equal(MainUIButton.IconState.IconState_SHOP, main._state);
         Assert.Equal(1, GameObject.Find("ShopBox").GetComponent<Animator>().GetInteger("State"));
+        var shop = GameObject.Find("ShopBox");
+        Engine.Send(shop, "ChestOpenEnd");
+        Assert.True(shop.GetComponent<Shop_Box>().boxLid.enabled);
+        Engine.Run(0.25f);
+        Assert.Equal(Vector3.zero, shop.transform.localScale);
         Assert.Equal(Color.black, main.mainArrow_L.GetComponent<UISprite>().color);
 
-        Engine.Run(5f);
-        Assert.True(GameObject.Find("DiteHead").GetComponent<TweenRotation>().enabled);
+        Tap(main.mainArrow_R, "Arrow_r");
+        Engine.Step();
+        Assert.Equal(new Vector3(83, 83, 1), GameObject.Find("ShopBox").transform.localScale);
+        var wobble = GameObject.Find("DiteHead").GetComponent<TweenRotation>();
+        for (int i = 0; i < 250 && !wobble.enabled; i++) Engine.Step();
+        Assert.True(wobble.enabled);
+        Assert.InRange(Time.time, 4.9f, 5.1f);
         Engine.Run(0.3f);
-        Assert.False(GameObject.Find("DiteHead").GetComponent<TweenRotation>().enabled);
+        Assert.False(wobble.enabled);
     }
 
     [Fact]

@@ -170,6 +170,21 @@ public class ShopTests : Lobby
     }
 
     [Fact]
+    public void J11_PanelsShowOneAtATime_CloseRestoresInput()
+    {
+        Open();
+        Tap(main, "CashPop");
+        Assert.True(main.cashPop.activeSelf);
+        Tap(main, "SetUpPop");
+        Assert.False(main.cashPop.activeSelf);
+        Assert.True(main.setupPop.activeSelf);
+        Assert.False(main.mainPanel.GetComponent<Collider2D>().enabled || main.lobbyMap.activeSelf || main.gridButton[0].enabled);
+        Tap(main, "Gold_CashPop_X");
+        Assert.False(main.setupPop.activeSelf || main.goldPop.activeSelf || main.cashPop.activeSelf);
+        Assert.True(main.mainPanel.GetComponent<Collider2D>().enabled && main.lobbyMap.activeSelf && main.gridButton[0].enabled);
+    }
+
+    [Fact]
     public void J12_EventCodeGivesSquidOnce_WrongCodeRefused()
     {
         Open();

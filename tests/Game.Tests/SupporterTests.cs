@@ -259,4 +259,33 @@ public class SupporterTests : Battle
         Engine.Run(0.4f);
         Assert.True(left == null && right == null);
     }
+
+    [Fact]
+    public void SkeletonNinjaAndStarsLiveTheirTime()
+    {
+        Equip();
+        var skeleton = Make("Skeleton", null, typeof(BoxCollider2D), typeof(Skeleton));
+        var walker = Make("Walker", null, typeof(Skeleton), typeof(Rigidbody2D));
+        walker.rigidbody2D.gravityScale = -10;
+        var ninja = Make("Ninja", null, typeof(Ninja));
+        ninja.GetComponent<Ninja>().boom = Make("Boom", prefabs, typeof(Ninja_Boom));
+        var rune = Make("Rune", null, typeof(SuperStar_MR));
+        Make("Star", null, typeof(SuperStar));
+        Engine.Step();
+        Assert.True(hero._isSuperStar);
+        Drop(0, 0.8f);
+        Engine.Run(1.1f);
+        Assert.True(rune == null);
+        Assert.Equal(2, skeleton.GetComponent<Skeleton>().HP);
+        Assert.True(walker == null);
+        Engine.Run(1f);
+        var boom = Engine.Objects.Single(o => o.name == "Boom(Clone)");
+        Assert.InRange(boom.transform.position.x, -2f, 2f);
+        Engine.Run(1.1f);
+        Assert.True(boom == null);
+        skeleton.GetComponent<Skeleton>().HP = 0;
+        Engine.Step();
+        Engine.Step();
+        Assert.True(skeleton == null);
+    }
 }
