@@ -26,7 +26,7 @@ namespace UnityEngine
         internal static int frameCount;
         internal static float time, realTime;
         internal static string pendingLevel;
-        internal static bool mouseHeld, mousePressed, mouseReleased, pressNext, releaseNext;
+        internal static bool mousePressed, mouseReleased, pressNext, releaseNext;
 
         /// <summary>The build list: scene names in build order, read from levels.txt.</summary>
         public static List<string> Levels = ReadLevels();
@@ -53,7 +53,7 @@ namespace UnityEngine
             objects.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); loads.Clear();
             resources.Clear(); guiClicks.Clear(); guiClicked.Clear(); overlaps.Clear(); Errors.Clear(); Log.Clear(); Touches.Clear();
             inFrame = false; frameCount = 0; time = realTime = 0; pendingLevel = null; BuildLevel = null;
-            mouseHeld = mousePressed = mouseReleased = pressNext = releaseNext = false;
+            mousePressed = mouseReleased = pressNext = releaseNext = false;
             PointerPosition = Vector3.zero;
             Time.timeScale = 1; FrameTime = 0.02f;
             Application.loadedLevelName = ""; Application.loadedLevel = -1;
@@ -70,8 +70,8 @@ namespace UnityEngine
             LoadPending();
         }
 
-        public static void Press(Vector3 position) { PointerPosition = position; pressNext = true; mouseHeld = true; }
-        public static void Release() { releaseNext = true; mouseHeld = false; }
+        public static void Press(Vector3 position) { PointerPosition = position; pressNext = true; }
+        public static void Release() { releaseNext = true; }
         public static void ClickGUI(string label) { guiClicks.Add(label); }
         public static void Register(string path, params Object[] items)
         {
@@ -192,8 +192,6 @@ namespace UnityEngine
                     .OrderByDescending(x => x.GetParameters().Length).FirstOrDefault();
             return methods[key] = m;
         }
-
-        internal static bool Has(MonoBehaviour b, string name) { return FindMethod(b.GetType(), name) != null; }
 
         /// <summary>Calls a message by name; a coroutine result is started; an exception is printed
         /// and kept, and the frame goes on.</summary>

@@ -200,7 +200,6 @@ namespace UnityEngine
         {
             Engine.invokes.RemoveAll(i => i.owner == (object)this);
         }
-        public static new void print(object message) { Debug.Log(message); }
     }
 
     public class Transform : Component, IEnumerable
@@ -234,15 +233,11 @@ namespace UnityEngine
             get { return parentTransform == null ? localPosition : parentTransform.position + localPosition; }
             set { localPosition = parentTransform == null ? value : value - parentTransform.position; }
         }
-        public Vector3 localEulerAngles { get { return eulerAngles; } set { eulerAngles = value; } }
         public Quaternion rotation
         {
             get { return Quaternion.Euler(eulerAngles); }
             set { eulerAngles = value.eulerAngles; }
         }
-        public Quaternion localRotation { get { return rotation; } set { rotation = value; } }
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
         public Transform Find(string name)
         {
             Transform t = this;
@@ -256,7 +251,6 @@ namespace UnityEngine
         public Transform FindChild(string name) { return Find(name); }
         public void Translate(Vector3 translation) { localPosition += translation; }
         public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-        public void Translate(Vector3 translation, Space relativeTo) { Translate(translation); }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
         internal IEnumerable<GameObject> SelfAndDescendants()

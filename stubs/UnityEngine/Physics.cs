@@ -9,7 +9,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize = 5;
-        public bool orthographic = true;
         public Rect rect = new Rect(0, 0, 1, 1);
 
         public static Camera main
@@ -34,15 +33,11 @@ namespace UnityEngine
         public Ray ScreenPointToRay(Vector3 p) { return new Ray(ScreenToWorldPoint(p), Vector3.forward); }
     }
 
-    public class Collider : Behaviour
-    {
-        public bool isTrigger;
-    }
+    public class Collider : Behaviour { }
 
     public class BoxCollider : Collider
     {
         public Vector3 size = Vector3.one;
-        public Vector3 center;
     }
 
     public static class Physics
@@ -53,8 +48,8 @@ namespace UnityEngine
         {
             hit = new RaycastHit();
             var boxes = Engine.objects.Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<BoxCollider>())
-                .Where(b => b.enabled && Math.Abs(ray.origin.x - b.transform.position.x - b.center.x) <= b.size.x * Math.Abs(b.transform.localScale.x) / 2
-                    && Math.Abs(ray.origin.y - b.transform.position.y - b.center.y) <= b.size.y * Math.Abs(b.transform.localScale.y) / 2)
+                .Where(b => b.enabled && Math.Abs(ray.origin.x - b.transform.position.x) <= b.size.x * Math.Abs(b.transform.localScale.x) / 2
+                    && Math.Abs(ray.origin.y - b.transform.position.y) <= b.size.y * Math.Abs(b.transform.localScale.y) / 2)
                 .OrderBy(b => b.transform.position.z - ray.origin.z).ToList();
             if (boxes.Count == 0) return false;
             hit.collider = boxes[0];
@@ -65,15 +60,13 @@ namespace UnityEngine
 
     public class Collider2D : Behaviour
     {
-        public bool isTrigger;
-        public Vector2 offset;
         internal virtual Vector2 HalfExtents { get { return Vector2.zero; } }
-        internal Vector2 Center { get { return (Vector2)transform.position + offset; } }
+        internal Vector2 Center { get { return transform.position; } }
     }
 
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size = Vector2.one;
+        public Vector2 size = new Vector2(1, 1);
         internal override Vector2 HalfExtents { get { return new Vector2(size.x * Math.Abs(transform.localScale.x) / 2, size.y * Math.Abs(transform.localScale.y) / 2); } }
     }
 
@@ -89,7 +82,6 @@ namespace UnityEngine
         public Vector2 velocity;
         public float gravityScale = 1;
         public bool isKinematic;
-        public void AddForce(Vector2 force) { AddForce(force, ForceMode2D.Force); }
         public void AddForce(Vector2 force, ForceMode2D mode) { velocity += mode == ForceMode2D.Impulse ? force : force * Time.deltaTime; }
     }
 

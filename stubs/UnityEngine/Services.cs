@@ -89,7 +89,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { Values[key] = value; }
         public static void SetFloat(string key, float value) { Values[key] = value; }
         public static void SetString(string key, string value) { Values[key] = value ?? ""; }
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static void DeleteAll() { Values.Clear(); }
         public static void Save()
         {
@@ -104,7 +103,6 @@ namespace UnityEngine
         public static Vector3 mousePosition { get { return Engine.PointerPosition; } }
         public static bool GetMouseButtonDown(int button) { return button == 0 && Engine.mousePressed; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && Engine.mouseReleased; }
-        public static bool GetMouseButton(int button) { return button == 0 && Engine.mouseHeld; }
         public static int touchCount { get { return Engine.Touches.Count; } }
         public static Touch GetTouch(int index) { return Engine.Touches[index]; }
     }
@@ -123,8 +121,6 @@ namespace UnityEngine
             Engine.Log.Add(text);
             Console.WriteLine(text);
         }
-        public static void LogError(object message) { Log(message); }
-        public static void LogWarning(object message) { Log(message); }
     }
 
     public static class Random
@@ -134,7 +130,6 @@ namespace UnityEngine
         public static int seed { get { return seedValue; } set { seedValue = value; generator = new System.Random(value); } }
         public static int Range(int min, int max) { return max <= min ? min : generator.Next(min, max); }
         public static float Range(float min, float max) { return min + (float)generator.NextDouble() * (max - min); }
-        public static float value { get { return (float)generator.NextDouble(); } }
     }
 
     public static class Resources
@@ -144,11 +139,6 @@ namespace UnityEngine
             List<Object> items;
             return Engine.resources.TryGetValue(path.TrimEnd('/'), out items) || Engine.resources.TryGetValue(path, out items)
                 ? items.OfType<T>().ToArray() : new T[0];
-        }
-        public static Object Load(string path)
-        {
-            List<Object> items;
-            return Engine.resources.TryGetValue(path, out items) ? items.FirstOrDefault() : null;
         }
     }
 
@@ -178,10 +168,6 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public float volume = 1;
-        public AudioClip clip;
-        public bool isPlaying;
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { PlayClipAtPoint(clip, position, 1); }
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { Debug.Log("PlayClipAtPoint " + (clip == null ? "null" : clip.name)); }
     }
@@ -200,14 +186,11 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        public float speed = 1;
         public void SetInteger(string name, int value) { parameters[name] = value; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
         public void SetBool(string name, bool value) { parameters[name] = value; }
         public void SetTrigger(string name) { parameters[name] = true; }
         public int GetInteger(string name) { object v; return parameters.TryGetValue(name, out v) && v is int ? (int)v : 0; }
-        public float GetFloat(string name) { object v; return parameters.TryGetValue(name, out v) && v is float ? (float)v : 0; }
-        public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && v is bool && (bool)v; }
     }
 
     public class AnimationState
