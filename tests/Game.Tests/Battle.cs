@@ -2,6 +2,7 @@
 // supporter columns, a spawner with its enemy and end-marker prefabs (under an inactive holder),
 // buttons and labels.
 using System;
+using System.Linq;
 using Soomla.Store;
 using UnityEngine;
 
@@ -92,6 +93,17 @@ public abstract class Battle : Scene
         spawner._maxCount = maxCount;
         spawner._SpawnTime = spawnTime;
         spawner.CheckEnd = checkEnd;
+    }
+
+    /// <summary>SuppoterManager with its three card slots and the 33 supporter prefabs named after
+    /// their cards, each on the Suppoter layer.</summary>
+    protected SuppoterManager Supporters()
+    {
+        var manager = Make("SuppoterManager").AddComponent<SuppoterManager>();
+        manager.SuppoterCards = Enumerable.Range(0, 3).Select(i => Make("Slot" + i, null, typeof(UISprite))).ToArray();
+        manager.cur_Suppoter = new GameObject[3];
+        manager.Suppoter = Enumerable.Range(0, 33).Select(i => Prefab(string.Format("Card_{0:000}", i), "Suppoter", -1)).ToArray();
+        return manager;
     }
 
     protected void Open(string level)

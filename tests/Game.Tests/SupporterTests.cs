@@ -7,16 +7,12 @@ public class SupporterTests : Battle
 {
     SuppoterDB columns;
 
-    /// <summary>The stage with SuppoterManager: its three card slots and the supporter prefabs
-    /// named after their cards, each on the Suppoter layer with its script.</summary>
+    /// <summary>The stage with SuppoterManager, each supporter prefab with its script.</summary>
     protected override void Build(string level)
     {
         base.Build(level);
         spawner.tag = "Respawn";
-        var manager = Make("SuppoterManager").AddComponent<SuppoterManager>();
-        manager.SuppoterCards = Enumerable.Range(0, 3).Select(i => Make("Slot" + i, null, typeof(UISprite))).ToArray();
-        manager.cur_Suppoter = new GameObject[3];
-        manager.Suppoter = Enumerable.Range(0, 33).Select(i => Prefab(string.Format("Card_{0:000}", i), "Suppoter", -1)).ToArray();
+        var manager = Supporters();
         var scripts = new[] { (3, typeof(DefenseStyle)), (7, typeof(Dealer)), (2, typeof(Troubadour)), (17, typeof(CastingStyle)),
             (10, typeof(LittleBoom)), (14, typeof(Card_014)), (25, typeof(UseUp)), (11, typeof(UseUp)), (21, typeof(UseUp)), (12, typeof(BlackSmith)) };
         foreach (var (card, type) in scripts) Wire((Component)manager.Suppoter[card].AddComponent(type), 3);

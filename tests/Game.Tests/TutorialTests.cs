@@ -87,10 +87,7 @@ public class StageTutorialTests : Battle
         checkEnd = false;
         base.Build(level);
         player.transform.position = new Vector3(20, -3, 0);
-        var manager = Make("SuppoterManager").AddComponent<SuppoterManager>();
-        manager.SuppoterCards = Enumerable.Range(0, 3).Select(i => Make("Slot" + i, null, typeof(UISprite))).ToArray();
-        manager.cur_Suppoter = new GameObject[3];
-        manager.Suppoter = Enumerable.Range(0, 33).Select(i => Make(string.Format("Card_{0:000}", i), prefabs)).ToArray();
+        Supporters();
         tutorial = Make("Tutorial").AddComponent<Tutorial_Stage>();
         tutorial.win = zone.win;
         tutorial.lose = zone.lose;
