@@ -65,6 +65,9 @@ public class SupporterTests : Battle
         Assert.Equal("Card_007(Clone)", dealer.name);
         Assert.Equal(2f, dealer.transform.position.x);
         Assert.True(hero._isDealer);
+        var coin = Prefab("Coin", "Gold", -1).GetComponent<Collider2D>();
+        Engine.Send(player, "OnTriggerEnter2D", coin);
+        Assert.Equal(5, hero.goldCount);
         Assert.Equal(0f, TapColumn(0.5f).transform.position.x);
         TapColumn(0.7f);
         Assert.False(columns.Pos4);
