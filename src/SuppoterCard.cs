@@ -19,8 +19,7 @@ public class SuppoterCard : MonoBehaviour {
 		// currently in the slot.
 		cardName = gameObject.GetComponent<UISprite>().spriteName;
 
-		// Card_004 matches here first, so it always costs 5 and never reaches the 7 branch.
-		if(cardName == "Card_000" || cardName == "Card_001" || cardName == "Card_002" || cardName == "Card_004" || cardName == "Card_027")
+		if(cardName == "Card_000" || cardName == "Card_001" || cardName == "Card_002" || cardName == "Card_003" || cardName == "Card_027")
 		{
 			cost = 5;
 		}

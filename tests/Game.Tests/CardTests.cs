@@ -77,9 +77,8 @@ public class CardTests : Lobby
     }
 
     [Theory]
-    [InlineData("Card_000", 5)]
-    [InlineData("Card_004", 5)]
-    [InlineData("Card_015", 7)]
+    [InlineData("Card_003", 5)]
+    [InlineData("Card_004", 7)]
     [InlineData("Card_013", 9)]
     [InlineData("Card_032", 11)]
     [InlineData("Card_026", 15)]
