@@ -257,7 +257,7 @@ namespace UnityEngine
                     foreach (var comp in g.components) comp.destroyed = true;
                     objects.Remove(g);
                 }
-                go.transform.SetParentLocal(null);
+                ((Transform)go.components[0]).SetParentLocal(null);
             }
             else if (c is Transform) DestroyNow(c.gameObject);
             else if (c != null) { c.destroyed = true; c.gameObject.components.Remove(c); }

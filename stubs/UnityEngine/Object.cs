@@ -36,6 +36,12 @@ namespace UnityEngine
         public static void print(object message) { Debug.Log(message); }
     }
 
+    /// <summary>Thrown when a script reaches into an object that has been destroyed, as Unity does.</summary>
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string name) : base(name + " has been destroyed but is still being accessed.") { }
+    }
+
     public class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
@@ -53,7 +59,7 @@ namespace UnityEngine
             components.Add(t);
         }
 
-        public Transform transform { get { return (Transform)components[0]; } }
+        public Transform transform { get { if (destroyed) throw new MissingReferenceException(name); return (Transform)components[0]; } }
         public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return isActive; } }
         public bool activeInHierarchy
@@ -136,7 +142,7 @@ namespace UnityEngine
     {
         internal GameObject owner;
         public GameObject gameObject { get { return owner; } internal set { owner = value; } }
-        public Transform transform { get { return owner.transform; } }
+        public Transform transform { get { if (destroyed) throw new MissingReferenceException(name); return owner.transform; } }
         public override string name { get { return owner.name; } set { owner.name = value; } }
         public string tag { get { return owner.tag; } set { owner.tag = value; } }
         public T GetComponent<T>() where T : class { return owner.GetComponent<T>(); }

@@ -86,6 +86,7 @@ public class StageTutorialTests : Battle
     {
         checkEnd = false;
         base.Build(level);
+        if (level != "Tutor1_1") return;
         player.transform.position = new Vector3(20, -3, 0);
         Supporters();
         tutorial = Make("Tutorial").AddComponent<Tutorial_Stage>();
