@@ -64,13 +64,13 @@ public class Inchant_OK : MonoBehaviour {
 	/// </summary>
 	public void InchantButton () 
 	{
-		// The arrows are disabled before checking gold; Update turns them back on if state becomes
-		// 2.
-		MainUIButton.instance.mainArrow_R.GetComponent<Collider2D>().enabled = false;
-		MainUIButton.instance.mainArrow_L.GetComponent<Collider2D>().enabled = false;
 		if(gameObject.GetComponent<UISprite>().spriteName=="4_ok1"){
 		}else if(gameObject.GetComponent<UISprite>().spriteName=="4_ok2")
 		{
+			// The arrows are disabled before checking gold; Update turns them back on if state
+			// becomes 2.
+			MainUIButton.instance.mainArrow_R.GetComponent<Collider2D>().enabled = false;
+			MainUIButton.instance.mainArrow_L.GetComponent<Collider2D>().enabled = false;
 			if (PlayerPrefs.GetInt ("CurrentGold") >= 3000)
 			{
 				InchantCard[2].GetComponent<UISprite>().atlas = InchantCard[0].GetComponent<UISprite>().atlas;

@@ -10,9 +10,9 @@ public class Intro : MonoBehaviour {
 
 	void Awake() {
 		Soomla.Store.SoomlaStore.Initialize(new GameStoreAssets());
-		// PlayerPrefs.GetInt returns 0 for a missing key, so the first launch turns both sounds
-		// on. A stored 0 for either one also switches both back on here.
-		if(PlayerPrefs.GetInt("BGM") < 1 || PlayerPrefs.GetInt("SE") < 1)
+		// The first launch, with no stored setting, turns both sounds on; a stored 0 (switched off
+		// in the lobby) is kept.
+		if(!PlayerPrefs.HasKey("BGM") || !PlayerPrefs.HasKey("SE"))
 		{
 			PlayerPrefs.SetInt("BGM",1);
 			PlayerPrefs.SetInt("SE",1);

@@ -292,7 +292,7 @@ public class MainUIButton : MonoBehaviour
             float expPer26 = (PlayerPrefs.GetFloat("EXP") - 2016) / 219;
             levelBar.fillAmount = expPer26;
         }
-        else if (PlayerPrefs.GetFloat("EXP") < 2463)
+        else if (PlayerPrefs.GetFloat("EXP") < 2467)
         {
             PlayerPrefs.SetInt("Level", 27);
             float expPer27 = (PlayerPrefs.GetFloat("EXP") - 2235) / 232;
@@ -301,7 +301,7 @@ public class MainUIButton : MonoBehaviour
         else if (PlayerPrefs.GetFloat("EXP") < 2715)
         {
             PlayerPrefs.SetInt("Level", 28);
-            float expPer28 = (PlayerPrefs.GetFloat("EXP") - 2463) / 248;
+            float expPer28 = (PlayerPrefs.GetFloat("EXP") - 2467) / 248;
             levelBar.fillAmount = expPer28;
         }
         else if (PlayerPrefs.GetFloat("EXP") < 2979)

@@ -111,7 +111,7 @@ public class SuppoterCard : MonoBehaviour {
 
 	/// <summary>
 	/// Leaving a slot clears the target, so a release elsewhere falls into the second branch of
-	/// OnRelease.
+	/// OnRelease and the card goes back.
 	/// </summary>
 	public void OnDragOut1()
 	{
@@ -141,7 +141,7 @@ public class SuppoterCard : MonoBehaviour {
 			UICursor_Main.instance.Temp_Sprite = null;
 			UICursor_Main.instance.Cur_Sprite = null;
 
-		} else if (UICursor_Main.instance.GetComponent<UISprite> ().atlas != null && UICursor_Main.instance.Temp_Sprite == null) {
+		} else if (UICursor_Main.instance.GetComponent<UISprite> ().atlas != null && UICursor_Main.instance.Temp_Sprite == null && UICursor_Main.instance.Cur_Sprite == null) {
 
 			gameObject.GetComponent<UISprite> ().atlas = UICursor_Main.instance.GetComponent<UISprite> ().atlas;
 			gameObject.GetComponent<UISprite> ().spriteName = UICursor_Main.instance.GetComponent<UISprite> ().spriteName;
@@ -154,10 +154,11 @@ public class SuppoterCard : MonoBehaviour {
 
 		} else if (UICursor_Main.instance.GetComponent<UISprite> ().atlas != null && UICursor_Main.instance.Cur_Sprite != null) {
 
-			UICursor_Main.instance.Cur_Sprite.GetComponent<UISprite> ().atlas = UICursor_Main.instance.GetComponent<UISprite> ().atlas;
-			UICursor_Main.instance.Cur_Sprite.GetComponent<UISprite> ().spriteName = UICursor_Main.instance.GetComponent<UISprite> ().spriteName;
+			// This slot is emptied first, so a drop back onto it keeps the card.
 			gameObject.GetComponent<UISprite> ().atlas = null;
 			gameObject.GetComponent<UISprite> ().spriteName = null;
+			UICursor_Main.instance.Cur_Sprite.GetComponent<UISprite> ().atlas = UICursor_Main.instance.GetComponent<UISprite> ().atlas;
+			UICursor_Main.instance.Cur_Sprite.GetComponent<UISprite> ().spriteName = UICursor_Main.instance.GetComponent<UISprite> ().spriteName;
 
 			UICursor_Main.instance.GetComponent<UISprite> ().atlas = null;
 			UICursor_Main.instance.Temp_Atlas = null;

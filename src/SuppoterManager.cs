@@ -31,7 +31,7 @@ public class SuppoterManager : MonoBehaviour {
 		{
 			// The saved name is used as the sprite name; it is matched against prefab names in
 			// SuppoterSet.
-			if(PlayerPrefs.GetString("Card"+i) != null) 
+			if(PlayerPrefs.GetString("Card"+i) != string.Empty) 
 			{
 				SuppoterCards[i].GetComponent<UISprite>().spriteName = PlayerPrefs.GetString("Card"+i);
 			}

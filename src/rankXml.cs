@@ -62,8 +62,8 @@ public class rankXml : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Appends one sample entry under /rank. A missing file gets a new document with a declaration
-	/// and a rank root. Unparsable XML is logged and the file is left as it was.
+	/// Appends one sample entry under /rank, or under the root of a file without one. A missing
+	/// file gets a new document with a declaration and a rank root. Unparsable XML is logged and the file is left as it was.
 	/// </summary>
 	void rankAdd(){
 		try
@@ -96,8 +96,8 @@ public class rankXml : MonoBehaviour {
 			return;
 		}
 		
-		// If the loaded file has no rank root, this is null and the append throws.
-		XmlNode nodeAdd= xmlFile.SelectSingleNode ("/rank");
+		// A file with another root, such as the datas file xmlLoad reads, gets the entry under that root.
+		XmlNode nodeAdd= xmlFile.SelectSingleNode ("/rank") ?? xmlFile.DocumentElement;
 		CreateChildNode(nodeAdd);
 		xmlFile.Save(fileName);
 	}

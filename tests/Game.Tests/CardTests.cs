@@ -50,6 +50,13 @@ public class CardTests : Lobby
         Tap(Bag(5), "OnRelease");
         Assert.Equal("Card_003", PlayerPrefs.GetString("merCard5"));
 
+        Sprite(Bag(7)).spriteName = null; // an empty slot whose card was picked up
+        Drag(Bag(5), Bag(7));
+        Assert.Equal("Card_003", PlayerPrefs.GetString("merCard7"));
+        Assert.Equal("", PlayerPrefs.GetString("merCard5"));
+        Drag(Bag(7), Bag(7)); // out and back onto its own slot
+        Assert.Equal("Card_003", PlayerPrefs.GetString("merCard7"));
+
         var pick = Widget("Pick", null, typeof(UIStorageSlot), typeof(aaaa));
         Tap(pick, "Mer_Chra");
         Assert.Equal(Color.red, Sprite(pick).color);
@@ -95,12 +102,17 @@ public class CardTests : Lobby
     public void J9_EnchantChargesAndDrawsIntoThirdSlot_ShortGoldRefused()
     {
         PlayerPrefs.SetString("InchantCard0", "Card_000");
-        PlayerPrefs.SetString("InchantCard1", "Card_001");
         PlayerPrefs.SetInt("CurrentGold", 2000);
         Open();
         Tap(main, "GO_InchantBotton");
         Engine.Step();
         var inchant = GameObject.Find("Inchant_OK").GetComponent<Inchant_OK>();
+        Tap(inchant, "InchantButton"); // one card only: not ready
+        Engine.Step();
+        Assert.True(main.mainArrow_L.GetComponent<Collider2D>().enabled && main.mainArrow_R.GetComponent<Collider2D>().enabled);
+        Sprite(inchant.InchantCard[1]).atlas = merList.cardAtlas;
+        Sprite(inchant.InchantCard[1]).spriteName = "Card_001";
+        Engine.Step();
         Assert.Equal("합성에는 3000골드의 비용이 소비 됩니다.", inchant.Info.text);
         Tap(inchant, "InchantButton");
         Assert.Equal("골드가 부족 합니다.", inchant.Info.text);

@@ -91,8 +91,11 @@ public class ScreensTests : Scene
 
         File.WriteAllText(file, "<datas><test><SuppoterSet><Name>Archer</Name><Shot>2</Shot><Tic>1</Tic><Force>f</Force>"
             + "<Property>p</Property><HP>3</HP><Function>x</Function><id>7</id></SuppoterSet></test></datas>");
-        Engine.Send(Make("Reader", null, typeof(rankXml)), "xmlLoad");
+        Make("Reader", null, typeof(rankXml));
+        Engine.Step();
         Assert.Contains("Archer", Engine.Log);
+        doc.Load(file);
+        Assert.Equal("888", doc.SelectSingleNode("/datas/suppoter/score").InnerText);
 
         File.WriteAllText(file, "not xml");
         Make("Rank3", null, typeof(rankXml));

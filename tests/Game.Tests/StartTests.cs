@@ -27,11 +27,14 @@ public class StartTests : Scene
         Assert.Equal("Ui 1", Application.loadedLevelName);
         Assert.Empty(Engine.Errors);
 
-        // A later launch reads the saved file again and goes straight to Intro 1.
+        // A later launch reads the saved file again, keeps sound effects off and goes straight to Intro 1.
+        PlayerPrefs.SetInt("SE", 0);
+        PlayerPrefs.Save();
         PlayerPrefs.Clear();
         Engine.Load("Intro 0");
         Engine.Step();
         Assert.Equal("Intro 1", Application.loadedLevelName);
+        Assert.Equal(0, PlayerPrefs.GetInt("SE"));
         Engine.Step();
         Engine.Send(GameObject.Find("Intro"), "Entering");
         Engine.Run(0.2f);
