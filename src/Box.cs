@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Box : MonoBehaviour {
 
-	private int HP;
+	private int HP = 3;
 	
 	public Box ()
 	{

@@ -186,12 +186,13 @@ public class CastingStyle : MonoBehaviour {
 	private IEnumerator Shake(float shakeTime, float shakeSense)
 	{
 		float deltaTime = 0f;
+		// The position at the start is restored after each frame, so the random offsets never
+		// build up, even when shakes overlap.
+		Vector3 old = gameObject.transform.localPosition;
 
 		while(deltaTime < shakeTime)
 		{
 			deltaTime += Time.deltaTime;
-			// The old position is restored after each frame, so the random offsets never build up.
-			Vector3 old = gameObject.transform.localPosition;
 			Vector3 pos = Vector3.zero;
 			pos.x = Random.Range(-shakeSense, shakeSense);
 			pos.y = Random.Range(-shakeSense, shakeSense);

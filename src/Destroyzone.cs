@@ -174,7 +174,7 @@ public class DestroyZone : MonoBehaviour
 
 			if (GameObject.Find("EnemyEnd(Clone)").transform.localPosition.y <= -5f& setState != 2)
 			{
-          Exp();
+          if (setState == 0) Exp(); // once: the marker may stay below -5 for several frames
 
           setState = 1;
 		        win.SetActive(true);

@@ -216,10 +216,11 @@ public class Enemymanager : MonoBehaviour
 			if(transform.position.y <= stopPosition)
 			{
 				// The first frame below stopPosition spawns the twin. After that, each frame pins
-				// that same twin to Sub_Position.
+				// that same twin to Sub_Position while it lives.
 				if(isDivision)
 				{
-					clone.transform.position = GameObject.Find("Sub_Position").transform.position;
+					if(clone != null)
+						clone.transform.position = GameObject.Find("Sub_Position").transform.position;
 				}
 				else
 				{
@@ -320,6 +321,8 @@ public class Enemymanager : MonoBehaviour
 		GameObject dieob = Instantiate(dieEffect) as GameObject;
 		dieob.transform.position = gameObject.transform.position;
 		Destroy(gameObject);
+		// Stops further physics steps of this frame from killing it again before it is gone.
+		enabled = false;
 	}
 
     /// <summary>

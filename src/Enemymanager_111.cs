@@ -88,12 +88,13 @@ public class Enemymanager_111 : MonoBehaviour {
 		else if(moveStyle == MOVESTYLE.ZIG)
 		{
 			// when x = 2.5f move to left
-			if(transform.position.x >= 2.5f)
+			if(transform.position.x >= 2.5f && gameObject.rigidbody2D.velocity.x >= 0)
 			{
 				Debug.Log(_holdTime);
 				gameObject.rigidbody2D.velocity = new Vector2(0 , 0);
 				_holdTime += Time.deltaTime;
-				// _holdTime is reset after each wait so the pause repeats at every wall.
+				// _holdTime is reset after each wait so the pause repeats at every wall; once it
+				// moves away from the wall it is not held again there.
 				if(_holdTime >= maxHoldTime)
 				{
 					Debug.Log("go~~~~~~~~~~~~~~" + _holdTime);
@@ -101,7 +102,7 @@ public class Enemymanager_111 : MonoBehaviour {
 					_holdTime =0;
 				}
 			}// when x = -2.5f move to right
-			else if(transform.position.x <= -2.5f)
+			else if(transform.position.x <= -2.5f && gameObject.rigidbody2D.velocity.x <= 0)
 			{
 				Debug.Log(_holdTime);
 				gameObject.rigidbody2D.velocity = new Vector2(0 , 0);
@@ -167,9 +168,10 @@ public class Enemymanager_111 : MonoBehaviour {
 			{
 				if(isDivision)
 				{
-					// After the split the existing clone is re-pinned to Sub_Position every frame
-					// instead of spawning another.
-					clone.transform.position = GameObject.Find("Sub_Position").transform.position;
+					// After the split the existing clone, while it lives, is re-pinned to
+					// Sub_Position every frame instead of spawning another.
+					if(clone != null)
+						clone.transform.position = GameObject.Find("Sub_Position").transform.position;
 				}
 				else if(!isDivision)
 				{

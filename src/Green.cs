@@ -30,10 +30,10 @@ public class Green : MonoBehaviour {
                 // flag and may split again if it is false in the prefab.
                 division = true;
             }
-            else if (division == true)
+            else if (division == true && hp > 0)
             {
-                // Returns early, so below y = 3 the hit push and hp check are skipped once
-                // division is true.
+                // Returns early, so below y = 3 the hit push is skipped once division is true;
+                // a hit that takes hp to 0 still reaches the check below.
                 return;
             }
         }

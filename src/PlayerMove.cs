@@ -34,6 +34,7 @@ public class PlayerMove : MonoBehaviour {
 
 	// 크리티컬 슈트 변수 선언
 	public GameObject critical;
+	private GameObject critCri;
 	public GameObject SpAttck2;
 	public GameObject stun;
 	private GameObject _stun;
@@ -175,7 +176,7 @@ public class PlayerMove : MonoBehaviour {
 	/// </summary>
 	public void CriticalShot()
 	{
-		GameObject critCri = Instantiate (critical) as GameObject;
+		critCri = Instantiate (critical) as GameObject;
 		
 		critCri.transform.position = new Vector3(gameObject.transform.position.x, 2.2f, 0f);
 		
@@ -189,7 +190,7 @@ public class PlayerMove : MonoBehaviour {
 	
 	void CriticalMove()
 	{
-		TweenPosition.Begin (critical, 0.5f, new Vector3(500f, 0f, 0f));
+		TweenPosition.Begin (critCri, 0.5f, new Vector3(500f, 0f, 0f));
 		Time.timeScale = 1f;
 		state = PlayerState.PlayerState_IDLE;
 		animator.SetInteger ("State",(int) state);
@@ -287,6 +288,7 @@ public class PlayerMove : MonoBehaviour {
 			GameObject stun1 = Instantiate (stun) as GameObject;
 			stun1.transform.position = gameObject.transform.position + new Vector3(0f, 0.5f, 0f);
 			stun1.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
+			if(_stun != null) Destroy(_stun);
 			_stun = stun1;
 			// The stun lasts 30 times the current frame time, e.g. 0.6 s at 0.02 s per frame.
 			shock = 30 * Time.deltaTime;

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// This object is removed after going above y = 5 or when HP reaches exactly 0.
+/// This object is removed after going above y = 5 or when HP reaches 0.
 /// </summary>
 public class Skeleton : MonoBehaviour {
 
@@ -15,7 +15,7 @@ public class Skeleton : MonoBehaviour {
 			Destroy(gameObject);
 		}
 		
-		if(HP == 0)
+		if(HP <= 0)
 		{
 			Destroy(gameObject);
 		}

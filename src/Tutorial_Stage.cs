@@ -276,9 +276,12 @@ public class Tutorial_Stage : MonoBehaviour
                 coll.enabled = false;
             }
 
-            // setState guards against starting the reaction coroutine again on later frames.
+            // setState guards against starting the reaction coroutine again on later frames. A
+            // lesson still running is stopped, and the time it slowed runs normally again.
             if (setState != 1)
             {
+                StopAllCoroutines();
+                Time.timeScale = 1f;
                 StartCoroutine(Win());
                 setState = 1;
             }
@@ -295,6 +298,7 @@ public class Tutorial_Stage : MonoBehaviour
 
             if (setState != 1)
             {
+                StopAllCoroutines();
                 StartCoroutine(Lose());
                 setState = 1;
             }

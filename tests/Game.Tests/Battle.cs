@@ -83,7 +83,7 @@ public abstract class Battle : Scene
         var end = enemyEnd.GetComponent<Enemymanager>();
         end.moveSpeed = 5;
         end.scale = Vector3.one;
-        end.destroyPosition = -5;
+        end.destroyPosition = -6;
 
         spawner = Make("Monster_normal", null, typeof(RandomEnemy_nomal)).GetComponent<RandomEnemy_nomal>();
         spawner.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(spawnWidth, 1);

@@ -70,6 +70,12 @@ public class BattleTests : Battle
         Assert.Equal(103, PlayerPrefs.GetInt("CurrentGold"));
         Assert.Equal(3, PlayerPrefs.GetInt("TotalGold"));
         Assert.Equal(": 3", hero.goldText.text);
+
+        Engine.Send(player, "CriticalShot");
+        var critical = GameObject.Find("critical(Clone)");
+        Engine.Send(player, "CriticalMove");
+        Engine.Run(0.6f);
+        Assert.Equal(new Vector3(500, 0, 0), critical.transform.localPosition);
     }
 
     [Theory]
@@ -302,8 +308,7 @@ public class BattleTests : Battle
         var orange = At<Orange>(0, 0);
         foreach (var go in new[] { red, green, orange, yellow }) Engine.Send(go, "OnTriggerEnter2D", hitter);
         Engine.Step();
-        Assert.True(red == null && orange == null && yellow == null);
-        Assert.True(green != null); // below y 3 after splitting, it no longer checks its hp
+        Assert.True(red == null && orange == null && yellow == null && green == null);
     }
 
     [Fact]
@@ -325,6 +330,14 @@ public class BattleTests : Battle
         Assert.Single(Engine.Objects, o => o.name == "M2(Clone)");
         Assert.Equal(new Vector3(2, 1, 0), Engine.Objects.Single(o => o.name == "Twin(Clone)").transform.position);
         Assert.Equal(2.1f - 0.01f * 15, go.transform.position.y, 3);
+
+        var parent = ((GameObject)UnityEngine.Object.Instantiate(enemy, new Vector3(1, 1.9f, 0), Quaternion.identity)).GetComponent<Enemymanager>();
+        (parent.specialStyle, parent.stopPosition) = (SPECIALSTYLE.DIVISION, 2);
+        Engine.Step();
+        foreach (var twin in Engine.Objects.Where(o => o.name == "Twin(Clone)" || o.name == "twins(Clone)").ToList())
+            UnityEngine.Object.Destroy(twin); // the player kills the twins; the parents go on
+        Engine.Run(0.1f);
+        Assert.True(parent != null && go != null);
     }
 
     [Fact]

@@ -286,5 +286,16 @@ public class SupporterTests : Battle
         Engine.Step();
         Engine.Step();
         Assert.True(skeleton == null);
+
+        var box = Make("Box", null, typeof(Box));
+        var monster = Make("M", null, typeof(BoxCollider), typeof(Rigidbody2D));
+        monster.layer = Layer("Monster");
+        for (int hits = 1; hits <= 3; hits++)
+        {
+            Assert.True(box != null);
+            Engine.Send(box, "OnTriggerEnter", monster.GetComponent<Collider>());
+            Engine.Step();
+        }
+        Assert.True(box == null);
     }
 }
