@@ -35,6 +35,7 @@ public class Chapter1_Boss : MonoBehaviour {
 		{
 			state = STAGE1.IDLE;
 			animator.SetInteger("State",(int)state);
+			bossAttck = false;
 		}
 	}
 

@@ -38,7 +38,7 @@ public class Chapter1_Boss_Endless : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		
-		if(bossAttck){state= STAGE1.IDLE;animator.SetInteger("State",(int) state);}
+		if(bossAttck){state= STAGE1.IDLE;animator.SetInteger("State",(int) state);bossAttck = false;}
 
 	}
 	

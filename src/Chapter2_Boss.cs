@@ -71,10 +71,9 @@ public class Chapter2_Boss : MonoBehaviour
 			animator.SetInteger("State" , (int)state);
 			Debug.Log ( "Boss_Shot" + Time.realtimeSinceStartup );
 
-			// FindGameObjectWithTag returns a single object, so only one Boss_Shot is removed per
-			// pass.
-			if ( GameObject.FindGameObjectWithTag ( "Boss_Shot" ) ) {	
-				Destroy ( GameObject.FindGameObjectWithTag ( "Boss_Shot" ) );
+			// Every Boss_Shot on screen is removed.
+			foreach ( GameObject shot in GameObject.FindGameObjectsWithTag ( "Boss_Shot" ) ) {	
+				Destroy ( shot );
 			}
 		}
 	}
@@ -271,8 +270,8 @@ public class Chapter2_Boss : MonoBehaviour
 		GameObject _hited = Instantiate ( bossHited ) as GameObject;
 		_hited.transform.position = gameObject.transform.position;
 		bossHitEff = _hited;
+		Destroy ( bossHitEff , 0.2f );
 		yield return new WaitForSeconds(0.2f);
-		Destroy ( bossHitEff );
 
 		while ( deltaTime < shakeTime )
 		{

@@ -55,9 +55,9 @@ public class Chapter2_Boss_Endless : MonoBehaviour {
 			bossHP = 50;
 			state = STAGE2.DIE;
 			animator.SetInteger ("State", (int)state);
-			// Only one object tagged Boss_Shot is removed here, not every one on screen.
-			if (GameObject.FindGameObjectWithTag ("Boss_Shot")) {
-				Destroy (GameObject.FindGameObjectWithTag ("Boss_Shot"));
+			// Every object tagged Boss_Shot on screen is removed.
+			foreach (GameObject shot in GameObject.FindGameObjectsWithTag ("Boss_Shot")) {
+				Destroy (shot);
 			}
 			GameObject.Find("Monster_normal").GetComponent<RandomEnemy_Endless>().BossClear += 1;
 		}
@@ -195,9 +195,9 @@ public class Chapter2_Boss_Endless : MonoBehaviour {
 		GameObject obj = Instantiate (bossHited) as GameObject;
 		obj.transform.position = this.gameObject.transform.position;
 		bossHitEff = obj;
+		Destroy (bossHitEff, 0.2f);
 		
 		yield return new WaitForSeconds(0.2f);
-		Destroy (bossHitEff);
 		
 		while(deltaTime < shakeTime)
 		{

@@ -100,7 +100,7 @@ public class Chapter2_Shot : MonoBehaviour
 
 			gameObject.GetComponent<CircleCollider2D>().radius = 0.9f;
 
-			int ran = UnityEngine.Random.Range ( 1 , 4 );
+			int ran = UnityEngine.Random.Range ( 0 , 5 );
 
 			if ( ran == 0 ) {
 				Vector2 di = gameObject.transform.position - new Vector3 ( -2 , -3 , 0 );

@@ -79,9 +79,8 @@ public class Chapter2_Shot_Endless : MonoBehaviour {
 		yield return new WaitForSeconds (1f);
 		if (this.gameObject.transform.position.y > -1.5f && this.gameObject.GetComponent<SpriteRenderer> ().color == Color.red) {
 			this.gameObject.GetComponent<CircleCollider2D>().radius = 0.9f;
-			// Random.Range with ints excludes the upper bound, so ran is 1, 2 or 3 and the 0 and 4
-			// branches never run.
-			int ran = Random.Range(1,4);
+			// Random.Range with ints excludes the upper bound, so ran is 0 to 4, one target each.
+			int ran = Random.Range(0,5);
 			if(ran == 0)
 			{
 				Vector2 dis = this.gameObject.transform.position - new Vector3(-2f,-3,0);

@@ -47,6 +47,7 @@ public class Chapter3_Boss : MonoBehaviour
         {
             state = STAGE3.IDLE;
             animator.SetInteger("State", (int)state);
+            bossAttck = false;
         }
     }
 
@@ -534,9 +535,8 @@ public class Chapter3_Boss : MonoBehaviour
 
     }
     /// <summary>
-    /// Has no callers here. It may be used as an animation event. Once it is set, bossAttck is
-    /// never cleared here, so Update forces IDLE into the animator every frame, and that can
-    /// override the ATTCK and DIE states set in Attck.
+    /// Has no callers here. It may be used as an animation event. Update then sets IDLE once and
+    /// clears bossAttck, so later ATTCK and DIE states set in Attck stand.
     /// </summary>
     void BossAttck()
     {

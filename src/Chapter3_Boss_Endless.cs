@@ -60,6 +60,7 @@ public class Chapter3_Boss_Endless : MonoBehaviour
 		{
 			state = STAGE3.IDLE;
 			animator.SetInteger("State", ((int)state));
+			bossAttck = false;
 		}
 	}
 
@@ -412,8 +413,7 @@ public class Chapter3_Boss_Endless : MonoBehaviour
 	}
 
 	/// <summary>
-	/// bossAttck is never cleared once set, so from then on Update forces the IDLE animator state
-	/// every frame.
+	/// Update sets the IDLE animator state once and clears bossAttck.
 	/// </summary>
 	private void BossAttck()
 	{

@@ -106,7 +106,13 @@ public class Chapter4_Boss_Endless : MonoBehaviour {
             }
             //게임 승리 UI 출력
             if(_isWin == false)
+            {
+                // A pattern still running is stopped and its marks removed, so it cannot
+                // overwrite the DIE state or leave marks behind.
+                StopAllCoroutines();
+                foreach (GameObject m in Mark_Destroy) Destroy(m);
                 StartCoroutine(Win());
+            }
         }
     }
 
@@ -734,27 +740,29 @@ public class Chapter4_Boss_Endless : MonoBehaviour {
     public void BlueAttck()
     {
         bossShot_B.SetActive(true);
+        // After a red pattern its end event has destroyed Mark; the beam then keeps its last aim.
+        if (Mark == null) return;
         if (Mark.transform.position.x == -2)
         {
-            bossShot_R.transform.eulerAngles = new Vector3(0, 0, -15);
+            bossShot_B.transform.eulerAngles = new Vector3(0, 0, -15);
         }
         else if (Mark.transform.position.x == -1)
         {
-            bossShot_R.transform.eulerAngles = new Vector3(0, 0, -7);
+            bossShot_B.transform.eulerAngles = new Vector3(0, 0, -7);
         }
         else if (Mark.transform.position.x == 0)
         {
-            bossShot_R.transform.eulerAngles = new Vector3(0, 0, 1);
+            bossShot_B.transform.eulerAngles = new Vector3(0, 0, 1);
         }
         else if (Mark.transform.position.x == 1)
         {
-            bossShot_R.transform.eulerAngles = new Vector3(0, 0, 9);
+            bossShot_B.transform.eulerAngles = new Vector3(0, 0, 9);
         }
         else if (Mark.transform.position.x == 2)
         {
-            bossShot_R.transform.eulerAngles = new Vector3(0, 0, 17);
+            bossShot_B.transform.eulerAngles = new Vector3(0, 0, 17);
         }
-        bossShot_R.transform.localScale = new Vector3(1, 1, 1);
+        bossShot_B.transform.localScale = new Vector3(1, 1, 1);
     }
 
     /// <summary>

@@ -157,10 +157,9 @@ public class DestroyZone_Endless : MonoBehaviour {
 		}
 
 		else {
-			// No guard stops this from running again on later frames while the object stays below
-			// -5, which repeats Exp() and the progress writes.
-			if (GameObject.Find ("EnemyEnd(Clone)").transform.localPosition.y <= -5f) {	
-				Exp();
+			// Not after a loss; Exp() is counted once while the object stays below -5.
+			if (GameObject.Find ("EnemyEnd(Clone)").transform.localPosition.y <= -5f && setState != 2) {	
+				if (setState == 0) Exp();
 				setState = 1;
 				win.SetActive (true);
 				GameObject.Find("Suppoter_Panel/SuppoterPos1").GetComponent<Collider>().enabled = false;

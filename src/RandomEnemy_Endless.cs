@@ -152,6 +152,7 @@ public class RandomEnemy_Endless : MonoBehaviour {
 				BossObject[WaveCount % 4].SetActive(false);
 				BossTrigger = false;
 				_checkOne = false;
+				bossTime._Time = 0;
 				WaveCount++;
 				NextWave = true;
 			}

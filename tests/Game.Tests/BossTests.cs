@@ -257,7 +257,12 @@ public class BossTests : Battle
         Send("IdleCount", 2);
         RunUntil(() => b.bossPattern == 7, 6f);
         Assert.Equal(7, b.bossPattern);
+        RunUntil(() => Engine.Objects.Any(o => o.name == "Mark(Clone)"), 40f);
+        b.bossHP = 0; // the last hit lands while a pattern's marks are down
+        Engine.Run(2.5f);
+        Assert.Equal((int)STAGE4.DIE, boss.GetComponent<Animator>().GetInteger("State"));
         RunUntil(() => !boss, 60f);
+        Assert.DoesNotContain(Engine.Objects, o => o.name == "Mark(Clone)");
         Assert.True(zone.win.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("MUHAN"));
         Assert.Equal(20, PlayerPrefs.GetFloat("EXP"));

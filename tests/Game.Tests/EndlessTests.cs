@@ -157,6 +157,23 @@ public class EndlessTests : Scene
         zone.cur_defencePoint = 0;
         Engine.Step();
         Assert.True(zone.lose.activeSelf && zone.isLose);
+        (zone._chapter, zone._stage) = (1, 1);
+        Make("EnemyEnd(Clone)").transform.position = new Vector3(0, -5.5f, 0);
+        Engine.Step();
+        Assert.False(zone.win.activeSelf);
+        Assert.Equal(0, PlayerPrefs.GetFloat("EXP"));
+    }
+
+    [Fact]
+    public void EndlessEndMarkerWinsOnce()
+    {
+        Engine.Load("Stage1_Endless");
+        Engine.Step();
+        (zone._chapter, zone._stage) = (1, 1);
+        Make("EnemyEnd(Clone)").transform.position = new Vector3(0, -5.5f, 0);
+        Engine.Run(0.1f);
+        Assert.True(zone.win.activeSelf);
+        Assert.Equal(7, PlayerPrefs.GetFloat("EXP"));
     }
 
     [Theory]
@@ -173,13 +190,37 @@ public class EndlessTests : Scene
         Engine.Run(0.5f);
         var type = new[] { typeof(Chapter1_Boss_Endless), typeof(Chapter2_Boss_Endless), typeof(Chapter3_Boss_Endless), typeof(Chapter4_Boss_Endless) }[wave];
         var script = boss.GetComponent(type);
+        var animator = boss.GetComponent<Animator>();
+        if (wave == 0) Engine.Send(boss, "BossAttck"); // the idle clip's event, before the last pattern
         if (wave == 0) type.GetField("bossPattern").SetValue(script, 3);
-        if (wave == 1 || wave == 3) type.GetField("bossHP").SetValue(script, 0);
+        if (wave == 1)
+        {
+            type.GetField("bossHP").SetValue(script, 2); // two hits within 0.2 s, the second one kills
+            var hits = Enumerable.Range(0, 2).Select(i => Make("Hit" + i, null, typeof(BoxCollider2D))).ToArray();
+            foreach (var hit in hits) { hit.layer = LayerMask.NameToLayer("Boss_Shot"); Engine.Send(boss, "OnTriggerEnter2D", hit.GetComponent<Collider2D>()); }
+        }
+        if (wave == 3)
+        {
+            var b = (Chapter4_Boss_Endless)script;
+            Engine.Send(boss, "BlueAttck");
+            Assert.Equal(1, b.bossShot_B.transform.eulerAngles.z); // aimed at Mark's column 0
+            Engine.Send(boss, "BossAttck"); // a red pattern's end removes Mark
+            Engine.Step();
+            Engine.Send(boss, "BlueAttck");
+            Engine.Send(boss, "IdleCount");
+            Engine.Send(boss, "IdleCount");
+            Engine.Run(0.5f); // the splash pattern has placed its marks
+            b.bossHP = 0;
+        }
         if (wave == 2) type.GetField("bossArm").SetValue(script, new GameObject[6]);
         Engine.Run(0.5f);
+        if (wave == 0) Assert.Equal((int)STAGE1.ATTCK, animator.GetInteger("State"));
         if (wave == 1) Engine.Send(boss, "Win");
-        Engine.Run(5f);
+        Engine.Run(2f);
+        if (wave == 3) Assert.Equal((int)STAGE4.DIE, animator.GetInteger("State"));
+        Engine.Run(3f);
         Assert.Equal(0, waves.BossClear);
         Assert.True(boss == null);
+        Assert.DoesNotContain(Engine.Objects, o => o.name == "bossHited(Clone)" || o.name == "mark(Clone)");
     }
 }
