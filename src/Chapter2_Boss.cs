@@ -270,7 +270,7 @@ public class Chapter2_Boss : MonoBehaviour
 		GameObject _hited = Instantiate ( bossHited ) as GameObject;
 		_hited.transform.position = gameObject.transform.position;
 		bossHitEff = _hited;
-		Destroy ( bossHitEff , 0.2f );
+		Destroy ( _hited , 0.2f );
 		yield return new WaitForSeconds(0.2f);
 
 		while ( deltaTime < shakeTime )

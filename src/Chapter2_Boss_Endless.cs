@@ -195,7 +195,7 @@ public class Chapter2_Boss_Endless : MonoBehaviour {
 		GameObject obj = Instantiate (bossHited) as GameObject;
 		obj.transform.position = this.gameObject.transform.position;
 		bossHitEff = obj;
-		Destroy (bossHitEff, 0.2f);
+		Destroy (obj, 0.2f);
 		
 		yield return new WaitForSeconds(0.2f);
 		
