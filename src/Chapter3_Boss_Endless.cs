@@ -50,7 +50,7 @@ public class Chapter3_Boss_Endless : MonoBehaviour
 	{
 		animator = GetComponent<Animator>();
 		state = STAGE3.IDLE;
-		animator.SetInteger("State", ((int)state));
+		animator.SetInteger("State", (int)state);
 		StartCoroutine(Attck());
 	}
 
@@ -59,7 +59,7 @@ public class Chapter3_Boss_Endless : MonoBehaviour
 		if (bossAttck)
 		{
 			state = STAGE3.IDLE;
-			animator.SetInteger("State", ((int)state));
+			animator.SetInteger("State", (int)state);
 			bossAttck = false;
 		}
 	}
@@ -72,21 +72,21 @@ public class Chapter3_Boss_Endless : MonoBehaviour
 		{
 			yield return new WaitForSeconds(0.5f);
 			state = STAGE3.DIE;
-			animator.SetInteger("State", ((int)state));
+			animator.SetInteger("State", (int)state);
 			yield return new WaitForSeconds(0.5f);
 			GameObject obj = Instantiate(bossDie) as GameObject;
-			obj.transform.position = base.gameObject.transform.position;
+			obj.transform.position = gameObject.transform.position;
 			if (PlayerPrefs.GetInt("SE") == 1)
 			{
 				AudioSource.PlayClipAtPoint(bossDieSound, Vector3.zero);
 			}
 			yield return new WaitForSeconds(1.5f);
 			DestroyZone_Endless.instance.Exp();
-			if ((bool)GameObject.FindGameObjectWithTag("Enemy"))
+			if (GameObject.FindGameObjectWithTag("Enemy"))
 			{
-				Object.Destroy(GameObject.FindGameObjectWithTag("Enemy"));
+				Destroy(GameObject.FindGameObjectWithTag("Enemy"));
 			}
-			Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 			// Runs after Destroy is requested; Unity destroys the object at the end of the frame,
 			// so this line still executes. A scene object named "Monster_normal" carrying
 			// RandomEnemy_Endless must exist.
@@ -173,7 +173,7 @@ public class Chapter3_Boss_Endless : MonoBehaviour
 				}
 				yield return new WaitForSeconds(0.5f);
 				state = STAGE3.ATTCK;
-				animator.SetInteger("State", ((int)state));
+				animator.SetInteger("State", (int)state);
 				yield return new WaitForSeconds(0.3f);
 				for (int i = 0; i < 8; i++)
 				{
@@ -185,7 +185,7 @@ public class Chapter3_Boss_Endless : MonoBehaviour
 				}
 				yield return new WaitForSeconds(0.2f);
 				state = STAGE3.IDLE;
-				animator.SetInteger("State", ((int)state));
+				animator.SetInteger("State", (int)state);
 				for (int i = 0; i < 8; i++)
 				{
 					bossArm[0].transform.localScale += new Vector3(0f, -1f, 0f);
@@ -199,7 +199,7 @@ public class Chapter3_Boss_Endless : MonoBehaviour
 				// otherwise it is attacked with again next cycle.
 				if (realBossArm[0].transform.localPosition.y <= -6f)
 				{
-					Object.Destroy(bossArm[0]);
+					Destroy(bossArm[0]);
 					bossArm[0] = null;
 				}
 			}
@@ -214,7 +214,7 @@ public class Chapter3_Boss_Endless : MonoBehaviour
 				}
 				yield return new WaitForSeconds(0.5f);
 				state = STAGE3.ATTCK;
-				animator.SetInteger("State", ((int)state));
+				animator.SetInteger("State", (int)state);
 				yield return new WaitForSeconds(0.3f);
 				for (int i = 0; i < 8; i++)
 				{
@@ -223,7 +223,7 @@ public class Chapter3_Boss_Endless : MonoBehaviour
 				}
 				yield return new WaitForSeconds(0.2f);
 				state = STAGE3.IDLE;
-				animator.SetInteger("State", ((int)state));
+				animator.SetInteger("State", (int)state);
 				for (int i = 0; i < 8; i++)
 				{
 					bossArm[1].transform.localScale += new Vector3(0f, -1f, 0f);
@@ -233,7 +233,7 @@ public class Chapter3_Boss_Endless : MonoBehaviour
 				yield return new WaitForSeconds(1f);
 				if (realBossArm[1].transform.localPosition.y <= -6f)
 				{
-					Object.Destroy(bossArm[1]);
+					Destroy(bossArm[1]);
 					bossArm[1] = null;
 				}
 			}
@@ -249,7 +249,7 @@ public class Chapter3_Boss_Endless : MonoBehaviour
 				}
 				yield return new WaitForSeconds(0.5f);
 				state = STAGE3.ATTCK;
-				animator.SetInteger("State", ((int)state));
+				animator.SetInteger("State", (int)state);
 				yield return new WaitForSeconds(0.3f);
 				for (int i = 0; i < 8; i++)
 				{
@@ -258,7 +258,7 @@ public class Chapter3_Boss_Endless : MonoBehaviour
 				}
 				yield return new WaitForSeconds(0.2f);
 				state = STAGE3.IDLE;
-				animator.SetInteger("State", ((int)state));
+				animator.SetInteger("State", (int)state);
 				for (int i = 0; i < 8; i++)
 				{
 					bossArm[2].transform.localScale += new Vector3(0f, -1f, 0f);
@@ -269,7 +269,7 @@ public class Chapter3_Boss_Endless : MonoBehaviour
 				// From arm 2 onward the removal test uses local x instead of y.
 				if (realBossArm[2].transform.localPosition.x <= -6f)
 				{
-					Object.Destroy(bossArm[2]);
+					Destroy(bossArm[2]);
 					bossArm[2] = null;
 				}
 			}
@@ -284,7 +284,7 @@ public class Chapter3_Boss_Endless : MonoBehaviour
 				}
 				yield return new WaitForSeconds(0.5f);
 				state = STAGE3.ATTCK;
-				animator.SetInteger("State", ((int)state));
+				animator.SetInteger("State", (int)state);
 				yield return new WaitForSeconds(0.3f);
 				for (int i = 0; i < 8; i++)
 				{
@@ -293,7 +293,7 @@ public class Chapter3_Boss_Endless : MonoBehaviour
 				}
 				yield return new WaitForSeconds(0.2f);
 				state = STAGE3.IDLE;
-				animator.SetInteger("State", ((int)state));
+				animator.SetInteger("State", (int)state);
 				for (int i = 0; i < 8; i++)
 				{
 					bossArm[3].transform.localScale += new Vector3(0f, -1f, 0f);
@@ -303,7 +303,7 @@ public class Chapter3_Boss_Endless : MonoBehaviour
 				yield return new WaitForSeconds(1f);
 				if (realBossArm[3].transform.localPosition.x <= -6f)
 				{
-					Object.Destroy(bossArm[3]);
+					Destroy(bossArm[3]);
 					bossArm[3] = null;
 				}
 			}
@@ -318,7 +318,7 @@ public class Chapter3_Boss_Endless : MonoBehaviour
 				}
 				yield return new WaitForSeconds(0.5f);
 				state = STAGE3.ATTCK;
-				animator.SetInteger("State", ((int)state));
+				animator.SetInteger("State", (int)state);
 				yield return new WaitForSeconds(0.3f);
 				// Arm 4 stretches further: 10 frames × 1 = 10 units, and the animator returns to
 				// IDLE before the 0.2 s pause rather than after it.
@@ -328,7 +328,7 @@ public class Chapter3_Boss_Endless : MonoBehaviour
 					yield return null;
 				}
 				state = STAGE3.IDLE;
-				animator.SetInteger("State", ((int)state));
+				animator.SetInteger("State", (int)state);
 				yield return new WaitForSeconds(0.2f);
 				for (int i = 0; i < 10; i++)
 				{
@@ -339,7 +339,7 @@ public class Chapter3_Boss_Endless : MonoBehaviour
 				yield return new WaitForSeconds(1f);
 				if (realBossArm[4].transform.localPosition.x <= -6f)
 				{
-					Object.Destroy(bossArm[4]);
+					Destroy(bossArm[4]);
 					bossArm[4] = null;
 				}
 			}
@@ -356,7 +356,7 @@ public class Chapter3_Boss_Endless : MonoBehaviour
 				}
 				yield return new WaitForSeconds(0.5f);
 				state = STAGE3.ATTCK;
-				animator.SetInteger("State", ((int)state));
+				animator.SetInteger("State", (int)state);
 				yield return new WaitForSeconds(0.3f);
 				for (int i = 0; i < 20; i++)
 				{
@@ -364,7 +364,7 @@ public class Chapter3_Boss_Endless : MonoBehaviour
 					yield return null;
 				}
 				state = STAGE3.IDLE;
-				animator.SetInteger("State", ((int)state));
+				animator.SetInteger("State", (int)state);
 				yield return new WaitForSeconds(0.2f);
 				for (int i = 0; i < 20; i++)
 				{
@@ -375,7 +375,7 @@ public class Chapter3_Boss_Endless : MonoBehaviour
 				yield return new WaitForSeconds(1f);
 				if (realBossArm[5].transform.localPosition.x <= -6f)
 				{
-					Object.Destroy(bossArm[5]);
+					Destroy(bossArm[5]);
 					bossArm[5] = null;
 				}
 			}
@@ -404,8 +404,8 @@ public class Chapter3_Boss_Endless : MonoBehaviour
 			deltaTime += Time.deltaTime;
 			Camera.main.transform.position = new Vector3(0f, 0f, -10f);
 			Vector3 pos = Vector3.zero;
-			pos.x = Random.Range(0f - shakeSense, shakeSense);
-			pos.y = Random.Range(0f - shakeSense, shakeSense);
+			pos.x = Random.Range(-shakeSense, shakeSense);
+			pos.y = Random.Range(-shakeSense, shakeSense);
 			Camera.main.transform.position += pos;
 			yield return new WaitForEndOfFrame();
 			Camera.main.transform.position = new Vector3(0f, 0f, -10f);
