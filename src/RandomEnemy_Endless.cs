@@ -100,17 +100,17 @@ public class RandomEnemy_Endless : MonoBehaviour {
 					// toward the centre instead.
 					if (_random > _randomTemp + 0.3 || _random < _randomTemp - 0.3) {
 						Debug.Log (spawnObject [enemyNum.rand]);
-						GameObject GO = Instantiate (spawnObject [enemyNum.rand], new Vector3 (_random, _normalY, 0f), Quaternion.identity) as GameObject;
+						Instantiate (spawnObject [enemyNum.rand], new Vector3 (_random, _normalY, 0f), Quaternion.identity);
 						_Time = 0.0f;
 						_randomTemp = _random;
 					} else if (_random < 0) {
 						Debug.Log (spawnObject [enemyNum.rand]);
-						GameObject GO = Instantiate (spawnObject [enemyNum.rand], new Vector3 (_random + 0.3f, _normalY, 0f), Quaternion.identity) as GameObject;
+						Instantiate (spawnObject [enemyNum.rand], new Vector3 (_random + 0.3f, _normalY, 0f), Quaternion.identity);
 						_Time = 0.0f;
 						_randomTemp = _random;
 					} else if (_random >= 0) {
 						Debug.Log (spawnObject [enemyNum.rand]);
-						GameObject GO = Instantiate (spawnObject [enemyNum.rand], new Vector3 (_random - 0.3f, _normalY, 0f), Quaternion.identity) as GameObject;
+						Instantiate (spawnObject [enemyNum.rand], new Vector3 (_random - 0.3f, _normalY, 0f), Quaternion.identity);
 						_Time = 0.0f;
 						_randomTemp = _random;
 					}

@@ -40,7 +40,7 @@ public class RandomEnemy_EnemyEnd : MonoBehaviour {
 				
 				float randomValue = Random.Range(_boxX - (_sizeX/2), _boxX + (_sizeX/2));
 				
-					GameObject GH_MONSTER_DISTANCE = (GameObject)Instantiate (EnemyEnd, new Vector3 (0, 7, 0), Quaternion.identity);
+					Instantiate (EnemyEnd, new Vector3 (0, 7, 0), Quaternion.identity);
 						
 					_checkOne = true;
 				

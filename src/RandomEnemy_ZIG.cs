@@ -48,17 +48,17 @@ public class RandomEnemy_ZIG : MonoBehaviour {
 					// 충분히 가깝지 않으면
 					if(randomValue > _randomTemp + 0.3 || randomValue < _randomTemp - 0.3){
 						
-						GameObject GH_MONSTER_DISTANCE = (GameObject)Instantiate (normalEnemy, new Vector3 (randomValue, _normalY, 0), Quaternion.identity);
+						Instantiate (normalEnemy, new Vector3 (randomValue, _normalY, 0), Quaternion.identity);
 						
 						_Time = 0;
 						_randomTemp = randomValue;
 						
 					} else if(randomValue < 0){
-						GameObject GH_MONSTER_DISTANCE = (GameObject)Instantiate (normalEnemy, new Vector3 (randomValue + 0.3f, _normalY, 0), Quaternion.identity);
+						Instantiate (normalEnemy, new Vector3 (randomValue + 0.3f, _normalY, 0), Quaternion.identity);
 						_Time = 0;
 						_randomTemp = randomValue;
 					} else if(randomValue > 0){
-						GameObject GH_MONSTER_DISTANCE = (GameObject)Instantiate (normalEnemy, new Vector3 (randomValue - 0.3f, _normalY, 0), Quaternion.identity);
+						Instantiate (normalEnemy, new Vector3 (randomValue - 0.3f, _normalY, 0), Quaternion.identity);
 						_Time = 0;
 						// The unshifted roll is stored for the next spacing check.
 						_randomTemp = randomValue;

@@ -60,19 +60,19 @@ public class RandomEnemy_nomal : MonoBehaviour {
 					// pushed 0.3 toward the centre instead.
 					if(_randomX > _randomTemp + 0.3||_randomX < _randomTemp - 0.3)
 					{
-						GameObject _normal_Time = Instantiate(normalEnemy, new Vector3(_randomX ,_normalY,0), Quaternion.identity) as GameObject;					
+						Instantiate(normalEnemy, new Vector3(_randomX ,_normalY,0), Quaternion.identity);					
 						_Time = 0;		
 						_randomTemp = _randomX;
 					}
 					else if(_randomX < 0)
 					{
-						GameObject _normal_Time = Instantiate(normalEnemy, new Vector3(_randomX + 0.3f , _normalY, 0), Quaternion.identity) as GameObject;					
+						Instantiate(normalEnemy, new Vector3(_randomX + 0.3f , _normalY, 0), Quaternion.identity);					
 						_Time = 0;		
 						_randomTemp = _randomX;	
 					}	
 					else if(_randomX > 0) 
 					{
-						GameObject _normal_Time = Instantiate(normalEnemy , new Vector3(_randomX - 0.3f, _normalY, 0), Quaternion.identity) as GameObject;					
+						Instantiate(normalEnemy , new Vector3(_randomX - 0.3f, _normalY, 0), Quaternion.identity);					
 						_Time = 0 ;	
 						_randomTemp = _randomX;
 					}
@@ -86,7 +86,7 @@ public class RandomEnemy_nomal : MonoBehaviour {
 				// 보상 나오는 몬스터
 				if(CheckEnd)
 				{
-					GameObject _normal_Time = Instantiate(EnemyEnd, new Vector3(0,7.0f,0), Quaternion.identity) as GameObject;
+					Instantiate(EnemyEnd, new Vector3(0,7.0f,0), Quaternion.identity);
 				}
 			}	
 		}
