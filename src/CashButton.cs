@@ -18,7 +18,7 @@ public class CashButton : MonoBehaviour {
 		Cash_Yes_no.SetActive (true);
 		// Uses the first currency registered in Soomla's StoreInfo, so the order in which
 		// currencies are registered matters.
-		string itemId = ((Soomla.Store.VirtualItem)Soomla.Store.StoreInfo.Currencies[0]).ItemId;
+		string itemId = Soomla.Store.StoreInfo.Currencies[0].ItemId;
 		
 		MainUIButton.instance.currentSquid.text = "" + Soomla.Store.StoreInventory.GetItemBalance(itemId);
 		// The balance is read again for each comparison, so it is queried up to three times per
@@ -33,7 +33,7 @@ public class CashButton : MonoBehaviour {
 	}
 	public void Cash_50 () {
 		Cash_Yes_no.SetActive (true);
-		string itemId = ((Soomla.Store.VirtualItem)Soomla.Store.StoreInfo.Currencies[0]).ItemId;
+		string itemId = Soomla.Store.StoreInfo.Currencies[0].ItemId;
 		
 		MainUIButton.instance.currentSquid.text = "" + Soomla.Store.StoreInventory.GetItemBalance(itemId);
 		
@@ -47,7 +47,7 @@ public class CashButton : MonoBehaviour {
 	}
 	public void Cash_100 () {
 		Cash_Yes_no.SetActive (true);
-		string itemId = ((Soomla.Store.VirtualItem)Soomla.Store.StoreInfo.Currencies[0]).ItemId;
+		string itemId = Soomla.Store.StoreInfo.Currencies[0].ItemId;
 		
 		MainUIButton.instance.currentSquid.text = "" + Soomla.Store.StoreInventory.GetItemBalance(itemId);
 		if (Soomla.Store.StoreInventory.GetItemBalance (itemId) >= 100) {

@@ -79,7 +79,7 @@ public class UseUp : MonoBehaviour {
             {
                 GameObject wpeapons = Instantiate(weapon) as GameObject;
                 wpeapons.transform.position = new Vector3(x,-10,0);
-                wpeapons.GetComponent<TweenPosition>().@from = new Vector3(x,-10,0);
+                wpeapons.GetComponent<TweenPosition>().from = new Vector3(x,-10,0);
                 wpeapons.GetComponent<TweenPosition>().to = new Vector3(x,15,0);
                 x += 2;
                 interval = 0;
