@@ -125,8 +125,6 @@ public class MainUIButton : MonoBehaviour
         // Set first so other scripts that read instance during their own Start see this object.
         _instance = this;
 
-        float expPer = 0;
-
         // Maps total experience to a level from 1 to 40 and fills the level bar with progress
         // inside that level: fill = (EXP - level start) / level span. For example, EXP 30 falls in
         // [24, 42), so it is level 3 and the fill is (30 - 24) / 18 = 0.333. Each threshold must
@@ -136,240 +134,201 @@ public class MainUIButton : MonoBehaviour
             PlayerPrefs.SetInt("Level", 1);
             // Level 1 starts at 0 EXP. EXP 4 gives 4 / 10 = 0.4. A negative stored EXP also lands
             // here and yields a negative fill.
-            float expPer1 = PlayerPrefs.GetFloat("EXP") / 10;
-            levelBar.fillAmount = expPer1;
+            levelBar.fillAmount = PlayerPrefs.GetFloat("EXP") / 10;
         }
         else if (PlayerPrefs.GetFloat("EXP") < 24)
         {
             PlayerPrefs.SetInt("Level", 2);
-            float expPer2 = (PlayerPrefs.GetFloat("EXP") - 10) / 14;
-            levelBar.fillAmount = expPer2;
+            levelBar.fillAmount = (PlayerPrefs.GetFloat("EXP") - 10) / 14;
         }
         else if (PlayerPrefs.GetFloat("EXP") < 42)
         {
             PlayerPrefs.SetInt("Level", 3);
-            float expPer3 = (PlayerPrefs.GetFloat("EXP") - 24) / 18;
-            levelBar.fillAmount = expPer3;
+            levelBar.fillAmount = (PlayerPrefs.GetFloat("EXP") - 24) / 18;
         }
         else if (PlayerPrefs.GetFloat("EXP") < 64)
         {
             PlayerPrefs.SetInt("Level", 4);
-            float expPer4 = (PlayerPrefs.GetFloat("EXP") - 42) / 22;
-            levelBar.fillAmount = expPer4;
+            levelBar.fillAmount = (PlayerPrefs.GetFloat("EXP") - 42) / 22;
         }
         else if (PlayerPrefs.GetFloat("EXP") < 90)
         {
             PlayerPrefs.SetInt("Level", 5);
-            float expPer5 = (PlayerPrefs.GetFloat("EXP") - 64) / 26;
-            levelBar.fillAmount = expPer5;
+            levelBar.fillAmount = (PlayerPrefs.GetFloat("EXP") - 64) / 26;
         }
         else if (PlayerPrefs.GetFloat("EXP") < 120)
         {
             PlayerPrefs.SetInt("Level", 6);
-            float expPer6 = (PlayerPrefs.GetFloat("EXP") - 90) / 30;
-            levelBar.fillAmount = expPer6;
+            levelBar.fillAmount = (PlayerPrefs.GetFloat("EXP") - 90) / 30;
         }
         else if (PlayerPrefs.GetFloat("EXP") < 154)
         {
             PlayerPrefs.SetInt("Level", 7);
-            float expPer7 = (PlayerPrefs.GetFloat("EXP") - 120) / 34;
-            levelBar.fillAmount = expPer7;
+            levelBar.fillAmount = (PlayerPrefs.GetFloat("EXP") - 120) / 34;
         }
         else if (PlayerPrefs.GetFloat("EXP") < 192)
         {
             PlayerPrefs.SetInt("Level", 8);
-            float expPer8 = (PlayerPrefs.GetFloat("EXP") - 154) / 38;
-            levelBar.fillAmount = expPer8;
+            levelBar.fillAmount = (PlayerPrefs.GetFloat("EXP") - 154) / 38;
         }
         else if (PlayerPrefs.GetFloat("EXP") < 234)
         {
             PlayerPrefs.SetInt("Level", 9);
-            float expPer9 = (PlayerPrefs.GetFloat("EXP") - 192) / 42;
-            levelBar.fillAmount = expPer9;
+            levelBar.fillAmount = (PlayerPrefs.GetFloat("EXP") - 192) / 42;
         }
         else if (PlayerPrefs.GetFloat("EXP") < 280)
         {
             PlayerPrefs.SetInt("Level", 10);
             // Spans grow by 4 per level from level 2 to level 14 (14, 18, ... 62). From level 15
             // they grow unevenly, so keep the thresholds and divisors in step when editing.
-            float expPer10 = (PlayerPrefs.GetFloat("EXP") - 234) / 46;
-            levelBar.fillAmount = expPer10;
+            levelBar.fillAmount = (PlayerPrefs.GetFloat("EXP") - 234) / 46;
         }
         else if (PlayerPrefs.GetFloat("EXP") < 330)
         {
             PlayerPrefs.SetInt("Level", 11);
-            float expPer11 = (PlayerPrefs.GetFloat("EXP") - 280) / 50;
-            levelBar.fillAmount = expPer11;
+            levelBar.fillAmount = (PlayerPrefs.GetFloat("EXP") - 280) / 50;
         }
         else if (PlayerPrefs.GetFloat("EXP") < 384)
         {
             PlayerPrefs.SetInt("Level", 12);
-            float expPer12 = (PlayerPrefs.GetFloat("EXP") - 330) / 54;
-            levelBar.fillAmount = expPer12;
+            levelBar.fillAmount = (PlayerPrefs.GetFloat("EXP") - 330) / 54;
         }
         else if (PlayerPrefs.GetFloat("EXP") < 442)
         {
             PlayerPrefs.SetInt("Level", 13);
-            float expPer13 = (PlayerPrefs.GetFloat("EXP") - 384) / 58;
-            levelBar.fillAmount = expPer13;
+            levelBar.fillAmount = (PlayerPrefs.GetFloat("EXP") - 384) / 58;
         }
         else if (PlayerPrefs.GetFloat("EXP") < 504)
         {
             PlayerPrefs.SetInt("Level", 14);
-            float expPer14 = (PlayerPrefs.GetFloat("EXP") - 442) / 62;
-            levelBar.fillAmount = expPer14;
+            levelBar.fillAmount = (PlayerPrefs.GetFloat("EXP") - 442) / 62;
         }
         else if (PlayerPrefs.GetFloat("EXP") < 574)
         {
             PlayerPrefs.SetInt("Level", 15);
             // For example, EXP 540 is level 15, with fill (540 - 504) / 70 = 0.514.
-            float expPer15 = (PlayerPrefs.GetFloat("EXP") - 504) / 70;
-            levelBar.fillAmount = expPer15;
+            levelBar.fillAmount = (PlayerPrefs.GetFloat("EXP") - 504) / 70;
         }
         else if (PlayerPrefs.GetFloat("EXP") < 658)
         {
             PlayerPrefs.SetInt("Level", 16);
-            float expPer16 = (PlayerPrefs.GetFloat("EXP") - 574) / 84;
-            levelBar.fillAmount = expPer16;
+            levelBar.fillAmount = (PlayerPrefs.GetFloat("EXP") - 574) / 84;
         }
         else if (PlayerPrefs.GetFloat("EXP") < 755)
         {
             PlayerPrefs.SetInt("Level", 17);
-            float expPer17 = (PlayerPrefs.GetFloat("EXP") - 658) / 97;
-            levelBar.fillAmount = expPer17;
+            levelBar.fillAmount = (PlayerPrefs.GetFloat("EXP") - 658) / 97;
         }
         else if (PlayerPrefs.GetFloat("EXP") < 865)
         {
             PlayerPrefs.SetInt("Level", 18);
-            float expPer18 = (PlayerPrefs.GetFloat("EXP") - 755) / 110;
-            levelBar.fillAmount = expPer18;
+            levelBar.fillAmount = (PlayerPrefs.GetFloat("EXP") - 755) / 110;
         }
         else if (PlayerPrefs.GetFloat("EXP") < 989)
         {
             PlayerPrefs.SetInt("Level", 19);
-            float expPer19 = (PlayerPrefs.GetFloat("EXP") - 865) / 124;
-            levelBar.fillAmount = expPer19;
+            levelBar.fillAmount = (PlayerPrefs.GetFloat("EXP") - 865) / 124;
         }
         else if (PlayerPrefs.GetFloat("EXP") < 1126)
         {
             PlayerPrefs.SetInt("Level", 20);
-            float expPer20 = (PlayerPrefs.GetFloat("EXP") - 989) / 137;
-            levelBar.fillAmount = expPer20;
+            levelBar.fillAmount = (PlayerPrefs.GetFloat("EXP") - 989) / 137;
         }
         else if (PlayerPrefs.GetFloat("EXP") < 1277)
         {
             PlayerPrefs.SetInt("Level", 21);
-            float expPer21 = (PlayerPrefs.GetFloat("EXP") - 1126) / 151;
-            levelBar.fillAmount = expPer21;
+            levelBar.fillAmount = (PlayerPrefs.GetFloat("EXP") - 1126) / 151;
         }
         else if (PlayerPrefs.GetFloat("EXP") < 1442)
         {
             PlayerPrefs.SetInt("Level", 22);
-            float expPer22 = (PlayerPrefs.GetFloat("EXP") - 1277) / 165;
-            levelBar.fillAmount = expPer22;
+            levelBar.fillAmount = (PlayerPrefs.GetFloat("EXP") - 1277) / 165;
         }
         else if (PlayerPrefs.GetFloat("EXP") < 1620)
         {
             PlayerPrefs.SetInt("Level", 23);
-            float expPer23 = (PlayerPrefs.GetFloat("EXP") - 1442) / 178;
-            levelBar.fillAmount = expPer23;
+            levelBar.fillAmount = (PlayerPrefs.GetFloat("EXP") - 1442) / 178;
         }
         else if (PlayerPrefs.GetFloat("EXP") < 1811)
         {
             PlayerPrefs.SetInt("Level", 24);
-            float expPer24 = (PlayerPrefs.GetFloat("EXP") - 1620) / 191;
-            levelBar.fillAmount = expPer24;
+            levelBar.fillAmount = (PlayerPrefs.GetFloat("EXP") - 1620) / 191;
         }
         else if (PlayerPrefs.GetFloat("EXP") < 2016)
         {
             PlayerPrefs.SetInt("Level", 25);
-            float expPer25 = (PlayerPrefs.GetFloat("EXP") - 1811) / 205;
-            levelBar.fillAmount = expPer25;
+            levelBar.fillAmount = (PlayerPrefs.GetFloat("EXP") - 1811) / 205;
         }
         else if (PlayerPrefs.GetFloat("EXP") < 2235)
         {
             PlayerPrefs.SetInt("Level", 26);
-            float expPer26 = (PlayerPrefs.GetFloat("EXP") - 2016) / 219;
-            levelBar.fillAmount = expPer26;
+            levelBar.fillAmount = (PlayerPrefs.GetFloat("EXP") - 2016) / 219;
         }
         else if (PlayerPrefs.GetFloat("EXP") < 2467)
         {
             PlayerPrefs.SetInt("Level", 27);
-            float expPer27 = (PlayerPrefs.GetFloat("EXP") - 2235) / 232;
-            levelBar.fillAmount = expPer27;
+            levelBar.fillAmount = (PlayerPrefs.GetFloat("EXP") - 2235) / 232;
         }
         else if (PlayerPrefs.GetFloat("EXP") < 2715)
         {
             PlayerPrefs.SetInt("Level", 28);
-            float expPer28 = (PlayerPrefs.GetFloat("EXP") - 2467) / 248;
-            levelBar.fillAmount = expPer28;
+            levelBar.fillAmount = (PlayerPrefs.GetFloat("EXP") - 2467) / 248;
         }
         else if (PlayerPrefs.GetFloat("EXP") < 2979)
         {
             PlayerPrefs.SetInt("Level", 29);
-            float expPer29 = (PlayerPrefs.GetFloat("EXP") - 2715) / 264;
-            levelBar.fillAmount = expPer29;
+            levelBar.fillAmount = (PlayerPrefs.GetFloat("EXP") - 2715) / 264;
         }
         else if (PlayerPrefs.GetFloat("EXP") < 3259)
         {
             PlayerPrefs.SetInt("Level", 30);
-            float expPer30 = (PlayerPrefs.GetFloat("EXP") - 2979) / 280;
-            levelBar.fillAmount = expPer30;
+            levelBar.fillAmount = (PlayerPrefs.GetFloat("EXP") - 2979) / 280;
         }
         else if (PlayerPrefs.GetFloat("EXP") < 3555)
         {
             PlayerPrefs.SetInt("Level", 31);
-            float expPer31 = (PlayerPrefs.GetFloat("EXP") - 3259) / 296;
-            levelBar.fillAmount = expPer31;
+            levelBar.fillAmount = (PlayerPrefs.GetFloat("EXP") - 3259) / 296;
         }
         else if (PlayerPrefs.GetFloat("EXP") < 3867)
         {
             PlayerPrefs.SetInt("Level", 32);
-            float expPer32 = (PlayerPrefs.GetFloat("EXP") - 3555) / 312;
-            levelBar.fillAmount = expPer32;
+            levelBar.fillAmount = (PlayerPrefs.GetFloat("EXP") - 3555) / 312;
         }
         else if (PlayerPrefs.GetFloat("EXP") < 4195)
         {
             PlayerPrefs.SetInt("Level", 33);
-            float expPer33 = (PlayerPrefs.GetFloat("EXP") - 3867) / 328;
-            levelBar.fillAmount = expPer33;
+            levelBar.fillAmount = (PlayerPrefs.GetFloat("EXP") - 3867) / 328;
         }
         else if (PlayerPrefs.GetFloat("EXP") < 4539)
         {
             PlayerPrefs.SetInt("Level", 34);
-            float expPer34 = (PlayerPrefs.GetFloat("EXP") - 4195) / 344;
-            levelBar.fillAmount = expPer34;
+            levelBar.fillAmount = (PlayerPrefs.GetFloat("EXP") - 4195) / 344;
         }
         else if (PlayerPrefs.GetFloat("EXP") < 4899)
         {
             PlayerPrefs.SetInt("Level", 35);
-            float expPer35 = (PlayerPrefs.GetFloat("EXP") - 4539) / 360;
-            levelBar.fillAmount = expPer35;
+            levelBar.fillAmount = (PlayerPrefs.GetFloat("EXP") - 4539) / 360;
         }
         else if (PlayerPrefs.GetFloat("EXP") < 5277)
         {
             PlayerPrefs.SetInt("Level", 36);
-            float expPer36 = (PlayerPrefs.GetFloat("EXP") - 4899) / 378;
-            levelBar.fillAmount = expPer36;
+            levelBar.fillAmount = (PlayerPrefs.GetFloat("EXP") - 4899) / 378;
         }
         else if (PlayerPrefs.GetFloat("EXP") < 5669)
         {
             PlayerPrefs.SetInt("Level", 37);
-            float expPer37 = (PlayerPrefs.GetFloat("EXP") - 5277) / 392;
-            levelBar.fillAmount = expPer37;
+            levelBar.fillAmount = (PlayerPrefs.GetFloat("EXP") - 5277) / 392;
         }
         else if (PlayerPrefs.GetFloat("EXP") < 6122)
         {
             PlayerPrefs.SetInt("Level", 38);
             // For example, EXP 6000 is level 38, with fill (6000 - 5669) / 453 = 0.731.
-            float expPer38 = (PlayerPrefs.GetFloat("EXP") - 5669) / 453;
-            levelBar.fillAmount = expPer38;
+            levelBar.fillAmount = (PlayerPrefs.GetFloat("EXP") - 5669) / 453;
         }
         else if (PlayerPrefs.GetFloat("EXP") < 6637)
         {
             PlayerPrefs.SetInt("Level", 39);
-            float expPer39 = (PlayerPrefs.GetFloat("EXP") - 6122) / 515;
-            levelBar.fillAmount = expPer39;
+            levelBar.fillAmount = (PlayerPrefs.GetFloat("EXP") - 6122) / 515;
         }
         else if (PlayerPrefs.GetFloat("EXP") >= 6637)
         {
@@ -481,8 +440,7 @@ public class MainUIButton : MonoBehaviour
         currentGold.text = string.Empty + PlayerPrefs.GetInt("CurrentGold");
 		// The displayed squid balance comes from the first currency in StoreInfo. The shop code
 		// takes squid by the literal id "currency_SQUID", so both must name the same currency.
-		var currencyId3 = StoreInfo.Currencies[0].ItemId;
-		currentSquid.text = string.Empty + StoreInventory.GetItemBalance(currencyId3);
+		currentSquid.text = string.Empty + StoreInventory.GetItemBalance(StoreInfo.Currencies[0].ItemId);
 		// 현재 재화 출력
 		
 
