@@ -5,10 +5,6 @@ using UnityEngine;
 /// </summary>
 public class Alchemist : MonoBehaviour {
 
-	public Alchemist ()
-	{
-	}
-
 	// Use this for initialization
 	void Start () {
 	

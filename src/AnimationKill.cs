@@ -5,10 +5,6 @@ using UnityEngine;
 /// </summary>
 public class AnimationKill : MonoBehaviour {
 
-	public AnimationKill ()
-	{
-	}
-
 	public void Stop()
 	{
 		Destroy(gameObject);

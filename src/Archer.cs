@@ -4,8 +4,4 @@ using UnityEngine;
 /// This component holds no behaviour of its own.
 /// </summary>
 public class Archer : MonoBehaviour {
-
-	public Archer ()
-	{
-	}
 }

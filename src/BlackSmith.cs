@@ -10,10 +10,6 @@ public class BlackSmith : MonoBehaviour {
 	
 	public GameObject effect;
 	
-	public BlackSmith ()
-	{
-	}
-	
 	
 	// Use this for initialization
 	void Start () {

@@ -4,10 +4,6 @@ public class Box : MonoBehaviour {
 
 	private int HP = 3;
 	
-	public Box ()
-	{
-	}
-	
 	/// <summary>
 	/// Each monster contact costs one HP and knocks the monster upward.
 	/// </summary>

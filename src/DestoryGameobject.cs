@@ -5,10 +5,6 @@ using UnityEngine;
 /// </summary>
 public class DestoryGameobject : MonoBehaviour {
 
-	public DestoryGameobject ()
-	{
-	}
-
 	public void Destory()
 	{
 		Destroy(gameObject);
