@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class Black : MonoBehaviour {
     public int hp = 1;
-    private float f = 0.0f;
+    private float _holdTime = 0.0f;
     public bool isDown = true;
 	// Use this for initialization
 	void Start () {
@@ -17,12 +17,12 @@ public class Black : MonoBehaviour {
         if (transform.position.y <= 3f)
         {
             transform.position += new Vector3(0f, 0f, 0f);
-            f += Time.deltaTime;
+            _holdTime += Time.deltaTime;
             // Moves the first object named BlackMissile in the scene, not one owned by this enemy,
             // 0.1 units per frame regardless of frame time.
             GameObject.Find("BlackMissile").transform.localPosition += new Vector3(0f,-0.1f,0f);
             // After two seconds below y = 3 it resumes falling at 0.01 units per frame.
-            if (f >= 2f)
+            if (_holdTime >= 2f)
             {
                 transform.position += new Vector3(0f, -0.01f, 0f);
             }

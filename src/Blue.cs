@@ -46,8 +46,8 @@ public class Blue : MonoBehaviour
     {
         // Missiles are consumed on contact; hits from any other layer still cost hp but are not
         // destroyed.
-        int a = other.gameObject.layer;
-        if (a == LayerMask.NameToLayer("Missile"))
+        int layer = other.gameObject.layer;
+        if (layer == LayerMask.NameToLayer("Missile"))
         {
             Destroy(other.gameObject);
         }
@@ -62,19 +62,19 @@ public class Blue : MonoBehaviour
         }
     }
     public bool isDown = true;
-    private float f = 0.0f;
+    private float _holdTime = 0.0f;
     // Update is called once per frame
     void Update()
     {
         if (transform.position.y <= 2.5f)
         {
             transform.position += new Vector3(0f, 0f, 0f);
-            f += Time.deltaTime;
-            // f keeps counting, so once past 0.5 s the dash continues every frame at 20 units per
-            // second.
-            if (f >= 0.5f)
+            _holdTime += Time.deltaTime;
+            // _holdTime keeps counting, so once past 0.5 s the dash continues every frame at 20 units
+            // per second.
+            if (_holdTime >= 0.5f)
             {
-                Debug.Log("go~~~~~~~~~~~~~~" + f);
+                Debug.Log("go~~~~~~~~~~~~~~" + _holdTime);
                 transform.Translate(0, -20 * Time.deltaTime, 0);
             }
             // Despawn check runs only inside the y <= 2.5 branch, which is the only way to reach

@@ -14,7 +14,7 @@ public class Chapter2_Shot : MonoBehaviour
 
 	public AudioClip shot_SE;
 	
-	int co;
+	int color;
 
 	void Start ()
 	{
@@ -24,11 +24,11 @@ public class Chapter2_Shot : MonoBehaviour
 
 		animator = boss.GetComponent<Chapter2_Boss>().animator;
 
-		co = UnityEngine.Random.Range ( 0 , 2 );
+		color = UnityEngine.Random.Range ( 0 , 2 );
 
 		// The starting colour comes from the prefab name. Object_1 picks red or cyan at random.
 		if ( name.Contains ( "boss02_object_1" ) ) {
-			if ( co == 0 ) {
+			if ( color == 0 ) {
 				gameObject.GetComponent<SpriteRenderer>().color = Color.red;
 			} else {
 				gameObject.GetComponent<SpriteRenderer>().color = Color.cyan;
@@ -59,11 +59,11 @@ public class Chapter2_Shot : MonoBehaviour
 			// The colour is compared exactly, so a shot tinted any other colour is ignored by the
 			// player.
 			if ( gameObject.GetComponent<SpriteRenderer>().color == Color.red ) {
-				Vector2 jum = gameObject.transform.position - boss.transform.position;
+				Vector2 dis = gameObject.transform.position - boss.transform.position;
 
 				// The velocity points from the shot to the boss, scaled by the distance. For
 				// example, a shot at (1,-2) with the boss at (0,3) gets a velocity of (-3,15).
-				GetComponent<Rigidbody2D>().velocity = -jum * 3f;
+				GetComponent<Rigidbody2D>().velocity = -dis * 3f;
 			} else if ( gameObject.GetComponent<SpriteRenderer>().color == Color.cyan ) {
 				DestroyZone.instance.cur_defencePoint--;
 

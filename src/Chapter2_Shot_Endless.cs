@@ -12,17 +12,17 @@ public class Chapter2_Shot_Endless : MonoBehaviour {
 	public GameObject Die;
 	public Animator animator;
 	public AudioClip shot_SE;
-	int co;
+	int color;
 	// Use this for initialization
 	void Start () {
 		// Looks up the boss and player by their scene names; a rename breaks both lookups.
 		boss = GameObject.Find ("Boss02(Clone)");
 		player = GameObject.Find ("Player_BS");
 		animator = boss.GetComponent<Chapter2_Boss_Endless> ().animator;
-		co = Random.Range (0, 2);
+		color = Random.Range (0, 2);
 		// Name checks use Contains because instances carry the "(Clone)" suffix.
 		if (this.gameObject.name.Contains ("boss02_object_1_Endless(Clone)")) {
-			if (co == 0) {
+			if (color == 0) {
 				this.gameObject.GetComponent<SpriteRenderer> ().color = Color.red;
 			} else {
 				this.gameObject.GetComponent<SpriteRenderer> ().color = Color.cyan;

@@ -24,8 +24,8 @@ public class Green : MonoBehaviour {
             {
                 GameObject pair = Instantiate(green) as GameObject;
                 pair.transform.position = GameObject.Find("position1").transform.position;
-                GameObject Red2 = Instantiate(green) as GameObject;
-                Red2.transform.position = GameObject.Find("position2").transform.position;
+                GameObject pair2 = Instantiate(green) as GameObject;
+                pair2.transform.position = GameObject.Find("position2").transform.position;
                 // Set so the split happens once per object; spawned copies start with their own
                 // flag and may split again if it is false in the prefab.
                 division = true;

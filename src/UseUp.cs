@@ -77,16 +77,16 @@ public class UseUp : MonoBehaviour {
             }
             else if(interval>intervalMax)
             {
-                GameObject wpeapons = Instantiate(weapon) as GameObject;
-                wpeapons.transform.position = new Vector3(x,-10,0);
-                wpeapons.GetComponent<TweenPosition>().from = new Vector3(x,-10,0);
-                wpeapons.GetComponent<TweenPosition>().to = new Vector3(x,15,0);
+                GameObject weapons = Instantiate(weapon) as GameObject;
+                weapons.transform.position = new Vector3(x,-10,0);
+                weapons.GetComponent<TweenPosition>().from = new Vector3(x,-10,0);
+                weapons.GetComponent<TweenPosition>().to = new Vector3(x,15,0);
                 x += 2;
                 interval = 0;
                 // The weapon was just placed at y = -10, so this check is false at spawn time.
-                if(wpeapons.transform.position.y>=8)
+                if(weapons.transform.position.y>=8)
                 {
-                    Destroy(wpeapons);
+                    Destroy(weapons);
                 }
             }
         }

@@ -5,8 +5,8 @@ using UnityEngine;
 /// </summary>
 public class Yellow : MonoBehaviour
 {
-    private float _f;
-    private float _t;
+    private float _leftHoldTime;
+    private float _rightHoldTime;
     public int hp = 1;
     // Use this for initialization
     void Start()
@@ -19,28 +19,28 @@ public class Yellow : MonoBehaviour
         // when x = 2.5f move to left
         if (transform.position.x >= 2.5f)
         {
-            Debug.Log(_t);
+            Debug.Log(_rightHoldTime);
             gameObject.rigidbody2D.velocity = new Vector2(0, 0);
-            _t += Time.deltaTime;
-            if (_t >= 2f)
+            _rightHoldTime += Time.deltaTime;
+            if (_rightHoldTime >= 2f)
             {
-                Debug.Log("go~~~~~~~~~~~~~~" + _t);
+                Debug.Log("go~~~~~~~~~~~~~~" + _rightHoldTime);
                 gameObject.rigidbody2D.velocity = new Vector2(-1f, -0.5f);
                 // Each side's timer clears the other side's, so the next wall waits the full two
                 // seconds again.
-                _f = 0;
+                _leftHoldTime = 0;
             }
         }// when x = -2.5f move to right
         else if (transform.position.x <= -2.5f)
         {
-            Debug.Log(_f);
+            Debug.Log(_leftHoldTime);
             gameObject.rigidbody2D.velocity = new Vector2(0, 0);
-            _f += Time.deltaTime;
-            if (_f >= 2f)
+            _leftHoldTime += Time.deltaTime;
+            if (_leftHoldTime >= 2f)
             {
-                Debug.Log("go~~~~~~~~~~~~~~" + _f);
+                Debug.Log("go~~~~~~~~~~~~~~" + _leftHoldTime);
                 gameObject.rigidbody2D.velocity = new Vector2(1f, -0.5f);
-                _t = 0;
+                _rightHoldTime = 0;
             }
         }
         if (hp <= 0)
