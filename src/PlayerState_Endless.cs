@@ -177,8 +177,8 @@ public class PlayerState_Endless : MonoBehaviour {
 
 
 		else if (layer == LayerMask.NameToLayer ("Boss4_Shot")) {
-			GameObject i = Instantiate( iceEffect) as GameObject;
-			i.transform.position = this.gameObject.transform.position;
+			GameObject iceEffect1 = Instantiate( iceEffect) as GameObject;
+			iceEffect1.transform.position = this.gameObject.transform.position;
 
 			StartCoroutine( DieProcess( 0.1f, 0.1f ) );
 
