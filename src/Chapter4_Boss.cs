@@ -98,12 +98,12 @@ public class Chapter4_Boss : MonoBehaviour {
 	void OnTriggerEnter2D(Collider2D other)
 	{
 		
-		int nonAlpha_LayerNum =other.gameObject.layer;//레이어 넘버
+		int layerNum =other.gameObject.layer;//레이어 넘버
 		int Player_LayerNum =LayerMask.NameToLayer("Player");//플레이어 레이어
 		
 		// Every trigger from an object on the Player layer costs the boss one hit point. With
 		// bossHP starting at 5, five contacts end the fight.
-		if(nonAlpha_LayerNum==Player_LayerNum)
+		if(layerNum==Player_LayerNum)
 		{
 			bossHP-=1;
 		}
